@@ -1,0 +1,56 @@
+using UnitsNet;
+using UnitsNet.Units;
+
+namespace Parser.Grammars
+{
+    /// <summary>
+    /// Test element that answers a fixed set of dotted parameter paths and treats local and world
+    /// coordinates as the same.
+    /// </summary>
+    internal class InternalElement : IElement
+    {
+        private IUnitFormatter _unitFormatter;
+        public IUnitFormatter UnitFormatter
+        {
+            get
+            {
+                if (_unitFormatter == null)
+                {
+                    _unitFormatter = new DefaultUnitFormatter();
+                }
+                return _unitFormatter;
+            }
+        }
+
+        /** returns the corresponding value for paramName. null if not found. **/
+        public Value GetParameterValue(System.Collections.Generic.ICollection<string> paramName)
+        {
+            // Path parts are joined with dots, so the parts "west" and "weight" become the key
+            // "west.weight".
+            switch (string.Join(".", paramName))
+            {
+                case "west.wing":
+                    return new Value($"{paramName}: ParameterValue");
+                case "west.weight":
+                    return new Value(new Mass(1.5, MassUnit.Kilopound));
+                // Any unknown path returns null, as the doc comment above promises.
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Identity transform: the same instance is returned, not a copy.
+        /// </summary>
+        public Value LocalToWorld(Value value)
+        {
+            return value;
+        }
+
+        public Value WorldToLocal(Value value)
+        {
+            return value;
+        }
+
+    }
+}
