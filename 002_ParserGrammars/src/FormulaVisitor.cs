@@ -20,6 +20,11 @@ namespace Parser.Grammars
     {
         public IElement Element { get; set; }
         public const double SMALL_VALUE = 0.00000000001;   // 1 x 10 ^-11  
+        public override Value VisitFormula(FormulaParser.FormulaContext ctx)
+        {
+            return Visit(ctx.expr());   // the formula's value, not that of the EOF that follows it
+        }
+
         public override Value VisitFloatAtom(FormulaParser.FloatAtomContext ctx)
         {
             // Parsing uses the current culture, so the decimal separator the token carries must
@@ -536,7 +541,7 @@ namespace Parser.Grammars
                 {
                     Power lv = (Power)left;
                     double rv = (double)right;
-                    return new Value(new Power((decimal)(lv.Watts * rv), PowerUnit.Watt), Element.UnitFormatter);
+                    return new Value(new Power((decimal)((double)lv.Watts * rv), PowerUnit.Watt), Element.UnitFormatter);
                 }
             }
             return null;
@@ -551,7 +556,7 @@ namespace Parser.Grammars
                 {
                     Power lv = (Power)left;
                     ElectricPotential rv = (ElectricPotential)right;
-                    return new Value(new ElectricCurrent(lv.Watts / rv.Volts, ElectricCurrentUnit.Ampere), Element.UnitFormatter);
+                    return new Value(new ElectricCurrent((double)lv.Watts / rv.Volts, ElectricCurrentUnit.Ampere), Element.UnitFormatter);
                 }
             }
 
@@ -571,7 +576,7 @@ namespace Parser.Grammars
                 {
                     Power lv = (Power)left;
                     ElectricCurrent rv = (ElectricCurrent)right;
-                    return new Value(new ElectricPotential(lv.Watts / rv.Amperes, ElectricPotentialUnit.Volt), Element.UnitFormatter);
+                    return new Value(new ElectricPotential((double)lv.Watts / rv.Amperes, ElectricPotentialUnit.Volt), Element.UnitFormatter);
                 }
             }
 
@@ -591,7 +596,7 @@ namespace Parser.Grammars
                 {
                     Power lv = (Power)left;
                     double rv = (double)right;
-                    return new Value(new Power((decimal)(lv.Watts / rv), PowerUnit.Watt), Element.UnitFormatter);
+                    return new Value(new Power((decimal)((double)lv.Watts / rv), PowerUnit.Watt), Element.UnitFormatter);
                 }
             }
 

@@ -40,6 +40,14 @@ namespace Parser.Grammars
         }
 
         /// <summary>
+        /// The value's own properties are not looked at: the path is answered as a parameter path.
+        /// </summary>
+        public Value GetPropertyValue(Value value, System.Collections.Generic.ICollection<string> paramName)
+        {
+            return GetParameterValue(paramName);
+        }
+
+        /// <summary>
         /// Identity transform: the same instance is returned, not a copy.
         /// </summary>
         public Value LocalToWorld(Value value)

@@ -194,10 +194,10 @@ namespace Parser.Grammars
 
         public double AsPowerInWatts()
         {
-            return ((Power)val).Watts;
+            return (double)((Power)val).Watts;
         }
 
-        public Object AsDynamic()
+        public dynamic AsDynamic()
         {
             return val;
         }
@@ -402,7 +402,7 @@ namespace Parser.Grammars
             {
                 Power thisPower = (Power)val;
                 Power otherPower = (Power)other.val;
-                return thisPower.Equals(otherPower, SMALL_VALUE, ComparisonType.Absolute);
+                return thisPower.Equals(otherPower, (decimal)SMALL_VALUE, ComparisonType.Absolute);
             }
             else
             {
