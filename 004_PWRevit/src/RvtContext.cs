@@ -137,8 +137,8 @@ public class RvtContext : IContext
 	{
 		return changeType switch
 		{
-			RvtUpdaterChangeType.Addition => Element.GetChangeTypeElementAddition(),
-			RvtUpdaterChangeType.Any      => Element.GetChangeTypeAny(),
+			RvtUpdaterChangeType.UPDATE_ADD_ELE => Element.GetChangeTypeElementAddition(),
+			RvtUpdaterChangeType.UPDATE_MODIFY_ELE => Element.GetChangeTypeAny(),
 			_                            => throw new ArgumentException("Invalid ChangeType")
 		};
 	}

@@ -299,16 +299,16 @@ namespace PWRevit
       // the new value.
       if (!p.HasValue || oldValue != newValue)
       {
-        if (action == PWUpdateAction.CheckIfWouldChange)
+        if (action == PWUpdateAction.ACTION_CHECK_ONLY)
         {
-          return PWUpdateResult.WouldChangeValue;
+          return PWUpdateResult.RESULT_UPDATE;
         }
 
         p.Set(newValue);
-        return PWUpdateResult.ValueChanged;
+        return PWUpdateResult.RESULT_UPDATED;
       }
 
-      return PWUpdateResult.ValueUnchanged;
+      return PWUpdateResult.RESULT_UP_TO_DATE;
     }
 
     private static PWUpdateResult SetParameterAsDouble(Parameter p, Value value, PWUpdateAction action)
@@ -319,16 +319,16 @@ namespace PWRevit
       // which uses a tolerance instead.
       if (!p.HasValue || oldValue != newValue)
       {
-        if (action == PWUpdateAction.CheckIfWouldChange)
+        if (action == PWUpdateAction.ACTION_CHECK_ONLY)
         {
-          return PWUpdateResult.WouldChangeValue;
+          return PWUpdateResult.RESULT_UPDATE;
         }
 
         p.Set(newValue);
-        return PWUpdateResult.ValueChanged;
+        return PWUpdateResult.RESULT_UPDATED;
       }
 
-      return PWUpdateResult.ValueUnchanged;
+      return PWUpdateResult.RESULT_UP_TO_DATE;
     }
 
     private static PWUpdateResult SetParameterAsString(Parameter p, Value value, PWUpdateAction action)
@@ -337,16 +337,16 @@ namespace PWRevit
       string newValue = value.ToString();
       if (!p.HasValue || oldValue != newValue)
       {
-        if (action == PWUpdateAction.CheckIfWouldChange)
+        if (action == PWUpdateAction.ACTION_CHECK_ONLY)
         {
-          return PWUpdateResult.WouldChangeValue;
+          return PWUpdateResult.RESULT_UPDATE;
         }
 
         p.Set(newValue);
-        return PWUpdateResult.ValueChanged;
+        return PWUpdateResult.RESULT_UPDATED;
       }
 
-      return PWUpdateResult.ValueUnchanged;
+      return PWUpdateResult.RESULT_UP_TO_DATE;
     }
 
     private static PWUpdateResult SetParameterAsUnitDouble(Parameter p, double newValue, PWUpdateAction action)
@@ -355,9 +355,9 @@ namespace PWRevit
       // Uses a 1e-11 tolerance so round-off from unit conversion does not register as a change.
       if (!p.HasValue || Math.Abs(oldValue - newValue) > 0.00000000001)
       {
-        if (action == PWUpdateAction.CheckIfWouldChange)
+        if (action == PWUpdateAction.ACTION_CHECK_ONLY)
         {
-          return PWUpdateResult.WouldChangeValue;
+          return PWUpdateResult.RESULT_UPDATE;
         }
 
         // Set returns false when Revit rejects the value; that is raised as an error instead of
@@ -365,11 +365,11 @@ namespace PWRevit
         bool changed = p.Set(newValue);
         if (changed)
         {
-          return PWUpdateResult.ValueChanged;
+          return PWUpdateResult.RESULT_UPDATED;
         }
         throw new InvalidOperationException("RvtParameter.SetParameterAsUnitDouble: Parameter could not be set");
       }
-      return PWUpdateResult.ValueUnchanged;
+      return PWUpdateResult.RESULT_UP_TO_DATE;
     }
 
     public bool IsElementReference() => StorageType.ElementId == _parameter.StorageType;

@@ -228,7 +228,7 @@ namespace PropertyWizard.Core
             Functionality entitlementResult = _entitlementManager!.CheckEntitlement(IsLoggedIn, LoginUserId);
             // Each check overwrites the suffix, so a later non-Full result removes "Pro" from
             // FullAppVersion.
-            _licenseSuffix = entitlementResult == Functionality.Full ? "Pro" : "";
+            _licenseSuffix = entitlementResult == Functionality.FunctionalityFull ? "Pro" : "";
             return entitlementResult;
         }
 
@@ -237,7 +237,7 @@ namespace PropertyWizard.Core
             _config.ReadConfig();
             _context.Logger.ReportTrace("Calling EntitlementManager.CheckEntitlement from App.CheckEntitlement(bool, string)");
             Functionality entitlementResult = _entitlementManager!.CheckEntitlement(isLoggedIn, userId);
-            _licenseSuffix = entitlementResult == Functionality.Full ? "Pro" : "";
+            _licenseSuffix = entitlementResult == Functionality.FunctionalityFull ? "Pro" : "";
             return entitlementResult;
         }
 

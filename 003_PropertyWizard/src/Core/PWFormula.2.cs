@@ -166,7 +166,7 @@ namespace PropertyWizard.Core
                 results.Add(result);
 
                 // Only these two outcomes prompt the user. Other results are recorded silently.
-                if (PWUpdateResult.ERROR == result.Result ||
+                if (PWUpdateResult.RESULT_ERROR == result.Result ||
                     PWUpdateResult.ERROR_READONLY == result.Result)
                 {
                     if (needsAsk)

@@ -1,0 +1,9 @@
+namespace RallaRel
+{
+    /// <summary>
+    /// Held by Config; it converts nothing yet.
+    /// </summary>
+    internal class PWConverter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace IPropertyWizard
+{
+    public interface IAddInId
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace IPropertyWizard
+{
+    public interface IParameter : IProperty
+    {
+        bool IsReadOnly { get; }
+        bool VariesAcrossGroups { get; }
+    }
+}

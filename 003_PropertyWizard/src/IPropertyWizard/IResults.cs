@@ -1,0 +1,7 @@
+namespace IPropertyWizard
+{
+    public interface IResults
+    {
+        string GetResultString();
+    }
+}

@@ -1,0 +1,7 @@
+namespace IPropertyWizard
+{
+    public interface IRvtElementId
+    {
+        long Id { get; }
+    }
+}

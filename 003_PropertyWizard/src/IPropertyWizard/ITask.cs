@@ -1,0 +1,7 @@
+namespace IPropertyWizard
+{
+    public interface ITask
+    {
+        void Execute();
+    }
+}

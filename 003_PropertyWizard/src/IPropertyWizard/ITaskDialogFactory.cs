@@ -1,0 +1,7 @@
+namespace IPropertyWizard
+{
+    public interface ITaskDialogFactory
+    {
+        ITaskDialog NewTaskDialog(string title);
+    }
+}

@@ -1,0 +1,8 @@
+namespace IPropertyWizard
+{
+    public enum PWUpdateAction
+    {
+        ACTION_CHECK_ONLY,
+        ACTION_UPDATE
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace IPropertyWizard
+{
+    [Flags]
+    public enum RvtTaskDialogCommonButtons
+    {
+        None = 0,
+        Ok = 1,
+        Yes = 2,
+        No = 4,
+        Cancel = 8,
+        Retry = 16,
+        Close = 32
+    }
+}
