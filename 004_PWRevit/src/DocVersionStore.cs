@@ -90,7 +90,7 @@ internal class DocVersionStore
             return null;
 
         // Compares the current document against the stored version GUID.
-        IList<ElementId> modifiedElementIds = _dbDoc.GetChangedElements(documentVersion.VersionGUID);
+        DocumentDifference modifiedElementIds = _dbDoc.GetChangedElements(documentVersion.VersionGUID);
 
         return new RvtDocumentDifference(modifiedElementIds);
     }
