@@ -88,7 +88,12 @@ namespace PropertyWizard.Tests
         public void RegisterWarnings() { }
         public void PostWarning(IRvtDbDoc dbDoc, IRvtElement element) => Warnings.Add(element);
         public void RefreshProjectBrowser() { }
-        public void AddTrigger(IRvtDbDoc rvtDoc, string categoryName, RvtUpdaterChangeType changeType) => Inner?.AddTrigger(rvtDoc, categoryName, changeType);
+        public int TriggersAdded { get; private set; }
+        public void AddTrigger(IRvtDbDoc rvtDoc, string categoryName, RvtUpdaterChangeType changeType)
+        {
+            TriggersAdded++;
+            Inner?.AddTrigger(rvtDoc, categoryName, changeType);
+        }
         public void AddTrigger(IRvtDbDoc rvtDoc, IEnumerable<IRvtElementId> elements, RvtUpdaterChangeType changeType) => Inner?.AddTrigger(rvtDoc, elements, changeType);
         public void AddProjectInfoTrigger(IRvtDbDoc rvtDoc, RvtUpdaterChangeType changeType) => Inner?.AddProjectInfoTrigger(rvtDoc, changeType);
         public void StartProcessingTasks() { }
