@@ -30,16 +30,29 @@ namespace PropertyWizard.Tests
             });
         }
 
-        public T Change<T>(Func<T> change)
-        {
-            using var t = new Transaction(Doc, "test");
-            t.Start();
-            T result = change();
-            t.Commit();
-            return result;
-        }
+        public T Change<T>(Func<T> change) => new Editor(Doc).Change(change);
 
-        public void Change(Action change) => Change(() => { change(); return 0; });
+        public void Change(Action change) => new Editor(Doc).Change(change);
+
+        /// <summary>
+        /// Makes changes to a model in a transaction, as a user does.
+        /// </summary>
+        public class Editor
+        {
+            private readonly Document _doc;
+            public Editor(Document doc) { _doc = doc; }
+
+            public T Change<T>(Func<T> change)
+            {
+                using var t = new Transaction(_doc, "test");
+                t.Start();
+                T result = change();
+                t.Commit();
+                return result;
+            }
+
+            public void Change(Action change) => Change(() => { change(); return 0; });
+        }
 
         public Element AddWall(double lengthInFeet, string mark = "") => Change(() =>
         {
