@@ -75,7 +75,7 @@ namespace PropertyWizard.Tests
         public bool LoggedIn { get; set; } = true;
 
         public IApp App { get; set; }
-        public ITaskDialogFactory TaskDialogFactory => Dialogs;
+        public ITaskDialogFactory TaskDialogFactory { get; set; }
         public ILogger Logger { get; set; }
         public ICommandManager CommandManager { get; set; }
         public IFormulaFactory FormulaFactory { get; set; }
@@ -117,6 +117,7 @@ namespace PropertyWizard.Tests
         public static TestContext WithApp()
         {
             var context = new TestContext();
+            context.TaskDialogFactory = context.Dialogs;
             var app = new App(context);
             context.Logger = app.Logger;
             context.CommandManager = app.CommandManager;
