@@ -165,8 +165,6 @@ namespace PropertyWizard.Tests
         [Fact]
         public void EditDialogValidatesOnOK()
         {
-            using var folder = new ConfigFolder();
-            TestContext.WithApp();
             var vm = new EditPWFormulaViewModel(new PWFormulaFactory()) { Category = "Walls", TargetProperty = "Mark", FormulaText = " " };
 
             vm.OKCommand.Execute(null);

@@ -42,7 +42,7 @@ namespace PropertyWizard.Logger
         public void ReportException(Exception e)
         {
             IFeedback feedback = null;
-            if (!_hiddenErrors.Contains(e.Message) && DialogManager != null)
+            if (!_hiddenErrors.Contains(e.Message))
             {
                 var typed = new Feedback();
                 if (DialogManager.CollectUserFeedback("PropertyWizard Error", e.Message, typed, out bool hideErrors, true))

@@ -11,7 +11,7 @@ namespace PropertyWizard.UI
     {
         internal bool? ShowDialog(IWindowHelper windowHelper)
         {
-            windowHelper?.SetWindowInteropHelper(this);
+            windowHelper.SetWindowInteropHelper(this);
             return ShowDialog();
         }
     }
