@@ -213,8 +213,8 @@ namespace PropertyWizard.Core
 
         /// <summary>
         /// Borrows what a workshared model needs, then writes every RESULT_UPDATE in one
-        /// transaction and records which elements each result read. Returns false when the
-        /// transaction did not commit.
+        /// transaction (none when nothing is pending) and records which elements each result read.
+        /// Returns false when the transaction did not commit.
         /// </summary>
         private bool WriteResults(PWResults pwResults)
         {
@@ -234,7 +234,7 @@ namespace PropertyWizard.Core
             }
 
             bool sheetNumberChanged = false;
-            bool committed = _rvtDoc.WrapInTransaction((checkResult, results) =>
+            bool committed = pending.Count == 0 || _rvtDoc.WrapInTransaction((checkResult, results) =>
             {
                 foreach (var pair in pwResults)
                 {
