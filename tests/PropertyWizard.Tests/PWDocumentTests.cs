@@ -64,6 +64,8 @@ namespace PropertyWizard.Tests
             var readOnly = session.RevitApp.OpenDocumentFile(model.Doc.PathName, readOnly: true);
             var pwDoc = session.PWDoc(readOnly);
             Assert.Equal(OverallResult.Failed_DocumentReadOnly, pwDoc.RunFormulas(pwDoc.GetFormulas()).OverallResult);
+            session.RunTasks();
+            Assert.Null(Comments(readOnly.GetElement(wall.UniqueId)));
         }
 
         [Fact]

@@ -103,8 +103,9 @@ namespace PropertyWizard.Tests
 
         public void RunTasks()
         {
-            while (TaskManagers.Count > 0)
+            for (int step = 0; TaskManagers.Count > 0; step++)
             {
+                Assert.True(step < 10000, "the queued tasks never finish");
                 var manager = TaskManagers[0];
                 manager.Execute(out bool finished);
                 if (finished) TaskManagers.Remove(manager);

@@ -159,6 +159,9 @@ namespace PropertyWizard.Core
 
         private void QueueUpdates(IEnumerable<IRvtElementId> changedIds)
         {
+            // A read-only model can't take the results, so nothing is worked out for it.
+            if (_rvtDoc.IsReadOnly) return;
+
             var changed = changedIds.Select(id => _rvtDoc.GetElement(id)).Where(ele => ele != null).ToList();
             var formulas = GetFormulas().Where(f => "" == f.CheckParseFormulaText()).ToList();
             bool queued = false;
