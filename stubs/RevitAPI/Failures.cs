@@ -51,8 +51,6 @@ namespace Autodesk.Revit.DB
             FailingElements.Add(id);
             return this;
         }
-
-        public string GetDescriptionText() => Definition.MessageString;
     }
 
     public class FailureMessageKey { }

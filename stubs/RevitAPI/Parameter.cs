@@ -81,11 +81,6 @@ namespace Autodesk.Revit.DB
         public double AsDouble() => StorageType == StorageType.Double && HasValue ? (double)_value : 0.0;
         public ElementId AsElementId() => StorageType == StorageType.ElementId && HasValue ? (ElementId)_value : ElementId.InvalidElementId;
 
-        /// <summary>
-        /// Text shown for the value, e.g. on a schedule.
-        /// </summary>
-        public string AsValueString() => HasValue ? Convert.ToString(_value, CultureInfo.InvariantCulture) : "";
-
         public bool Set(string value) => StorageType == StorageType.String && Write(value);
         public bool Set(int value) => StorageType == StorageType.Integer && Write(value);
         public bool Set(double value) => StorageType == StorageType.Double && Write(value);

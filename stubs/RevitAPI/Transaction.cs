@@ -25,8 +25,6 @@ namespace Autodesk.Revit.DB
 
         public string Name { get; private set; }
 
-        public TransactionStatus GetStatus() => _status;
-
         public TransactionStatus Start(string name)
         {
             Name = name;

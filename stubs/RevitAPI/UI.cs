@@ -150,7 +150,6 @@ namespace Autodesk.Revit.UI
     public class ElementSet : IEnumerable<Element>
     {
         private readonly List<Element> _elements = new();
-        public void Insert(Element element) => _elements.Add(element);
         public IEnumerator<Element> GetEnumerator() => _elements.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -183,8 +182,6 @@ namespace Autodesk.Revit.UI
         /// The running application, which raised events are run against.
         /// </summary>
         public static Application Host { get; set; }
-
-        public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
 
         public static ExternalEvent CreateJournalable(IExternalEventHandler handler) => new ExternalEvent(handler);
 
@@ -294,18 +291,14 @@ namespace Autodesk.Revit.UI
     }
 
     /// <summary>
-    /// The panes have nothing to draw here; the stand-in keeps whether each is shown.
+    /// There is no window here, so showing or hiding a pane draws nothing.
     /// </summary>
     public class DockablePane
     {
-        private static readonly HashSet<Guid> _hidden = new();
-        private readonly DockablePaneId _id;
-
-        public DockablePane(DockablePaneId id) { _id = id; }
-
-        public bool IsShown() => !_hidden.Contains(_id.Guid);
-        public void Show() => _hidden.Remove(_id.Guid);
-        public void Hide() => _hidden.Add(_id.Guid);
+        public DockablePane(DockablePaneId id) { Id = id; }
+        public DockablePaneId Id { get; }
+        public void Show() { }
+        public void Hide() { }
     }
 }
 

@@ -20,7 +20,6 @@ namespace Autodesk.Revit.DB
             _guid = guid;
         }
 
-        public AddInId GetAddInId() => _addInId;
         public Guid GetGUID() => _guid;
         public bool Equals(UpdaterId other) => other != null && _guid == other._guid && _addInId.GetGUID() == other._addInId.GetGUID();
         public override bool Equals(object obj) => Equals(obj as UpdaterId);
@@ -58,7 +57,6 @@ namespace Autodesk.Revit.DB
         public Document GetDocument() => _document;
         public ICollection<ElementId> GetAddedElementIds() => _added;
         public ICollection<ElementId> GetModifiedElementIds() => _modified;
-        public ICollection<ElementId> GetDeletedElementIds() => new List<ElementId>();
     }
 
     public static class UpdaterRegistry
@@ -79,8 +77,6 @@ namespace Autodesk.Revit.DB
         }
 
         public static void UnregisterUpdater(UpdaterId id) => _updaters.Remove(Get(id));
-
-        public static bool IsUpdaterRegistered(UpdaterId id) => Find(id) != null;
 
         public static void SetIsUpdaterOptional(UpdaterId id, bool isOptional) => Get(id).Optional = isOptional;
 

@@ -12,8 +12,6 @@ namespace Autodesk.Revit.DB
         private ICentralLockedCallback _lockCallback;
 
         public void SetLockCallback(ICentralLockedCallback lockCallback) { _lockCallback = lockCallback; }
-
-        public ICentralLockedCallback GetLockCallback() => _lockCallback;
     }
 
     public static class WorksharingUtils
