@@ -92,11 +92,19 @@ namespace PropertyWizard.Core
         }
 
         /// <summary>
+        /// Parses the formula's text, so its ParseResult and IsValidFormula are set.
+        /// </summary>
+        private static bool Parses(IFormula formula)
+        {
+            return "" == formula.CheckParseFormulaText();
+        }
+
+        /// <summary>
         /// A formula that does not parse reads nothing, so it gets no triggers.
         /// </summary>
         private void AddTriggersForFormula(IFormula formula)
         {
-            if ("" == formula.CheckParseFormulaText())
+            if (Parses(formula))
             {
                 _triggerManager.AddTriggersForFormula(formula);
             }
@@ -115,7 +123,7 @@ namespace PropertyWizard.Core
         internal void UpdateFormula(IFormula formula)
         {
             IFormula old = GetFormulas().FirstOrDefault(f => f.Id == formula.Id);
-            if (old != null && "" == old.CheckParseFormulaText())
+            if (old != null && Parses(old))
             {
                 _triggerManager.DeleteTriggersForFormula(old);
             }
@@ -130,7 +138,7 @@ namespace PropertyWizard.Core
 
         internal void DeleteFormula(IFormula formula)
         {
-            if ("" == formula.CheckParseFormulaText())
+            if (Parses(formula))
             {
                 _triggerManager.DeleteTriggersForFormula(formula);
             }
@@ -163,25 +171,22 @@ namespace PropertyWizard.Core
             if (_rvtDoc.IsReadOnly) return;
 
             var changed = changedIds.Select(id => _rvtDoc.GetElement(id)).Where(ele => ele != null).ToList();
-            var formulas = GetFormulas().Where(f => "" == f.CheckParseFormulaText()).ToList();
+            var dependents = changed.SelectMany(ele => _elementFormulaMap.GetElementsToUpdate(ele.UniqueId)).ToList();
             bool queued = false;
 
-            foreach (IFormula formula in formulas)
+            foreach (IFormula formula in GetFormulas().Where(Parses))
             {
                 var elements = new Dictionary<string, IRvtElement>();
-                foreach (IRvtElement ele in changed)
+                foreach (IRvtElement ele in changed.Where(ele => ele.CategoryName == formula.CategoryText))
                 {
-                    if (ele.CategoryName == formula.CategoryText)
+                    elements[ele.UniqueId] = ele;
+                }
+                foreach (var rel in dependents.Where(r => r._formulaGuid == formula.Id))
+                {
+                    IRvtElement target = _rvtDoc.GetElement(rel._targetElementUniqueId);
+                    if (target != null)
                     {
-                        elements[ele.UniqueId] = ele;
-                    }
-                    foreach (var rel in _elementFormulaMap.GetElementsToUpdate(ele.UniqueId).Where(r => r._formulaGuid == formula.Id).ToList())
-                    {
-                        IRvtElement target = _rvtDoc.GetElement(rel._targetElementUniqueId);
-                        if (target != null)
-                        {
-                            elements[target.UniqueId] = target;
-                        }
+                        elements[target.UniqueId] = target;
                     }
                 }
 
@@ -334,7 +339,7 @@ namespace PropertyWizard.Core
             bool ignoreAllErrors = false;
             foreach (IFormula formula in formulas)
             {
-                if ("" != formula.CheckParseFormulaText())
+                if (!Parses(formula))
                 {
                     results[formula] = new List<IResult>();
                     continue;
