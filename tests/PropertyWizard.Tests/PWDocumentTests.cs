@@ -69,6 +69,22 @@ namespace PropertyWizard.Tests
         }
 
         [Fact]
+        public void ASignedOutUserReopeningAChangedModelGetsNothingWritten()
+        {
+            using var session = new RevitSession();
+            var model = session.SwitchedOnModel();
+            session.AddFormula(model.Doc, "Walls", "Comments", "\"x\"");
+            session.Context.LoggedIn = false;
+            var wall = model.AddWall(10);
+            model.Doc.Save();
+            model.Doc.Close();
+
+            var reopened = session.RevitApp.OpenDocumentFile(model.Doc.PathName);
+            session.RunTasks();
+            Assert.Null(Comments(reopened.GetElement(wall.UniqueId)));
+        }
+
+        [Fact]
         public void SavingStoresTheMapAndReopeningReadsItBack()
         {
             using var session = new RevitSession();

@@ -157,6 +157,8 @@ namespace PropertyWizard.Core
 
         private void CheckChangedElements()
         {
+            // Protected keeps existing formulas current, as RvtUpdater does; signed out, nothing.
+            if (_context.App.CheckEntitlement(_rvtDoc) == Functionality.FunctionalityNone) return;
             IRvtDocumentDifference difference = _rvtDoc.GetChangedElements();
             // Null when no version was stored yet.
             if (difference != null)
