@@ -11,7 +11,7 @@ namespace Parser.Grammars
     {
         public void SyntaxError(IRecognizer recognizer, IToken offendingSymbol, int line, int charPositionInLine, string msg, RecognitionException e)
         {
-            throw new Exception($"Syntax error at position {charPositionInLine + 1}: {msg}", e);
+            throw new Exception($"Syntax error at line {line}, position {charPositionInLine + 1}: {msg}", e);
         }
     }
 }

@@ -446,7 +446,7 @@ namespace Parser.Grammars
             {
                 Power lp = left.AsPower();
                 ApparentPower rp = right.AsApparentPower();
-                return new Value(new Power(lp.Value + (decimal)rp.Value, PowerUnit.Watt), Element.UnitFormatter);
+                return new Value(new Power(lp.Watts + (decimal)rp.Voltamperes, PowerUnit.Watt), Element.UnitFormatter);
             }
             return null;
         }
@@ -461,13 +461,13 @@ namespace Parser.Grammars
             {
                 Power lp = left.AsPower();
                 ApparentPower rp = right.AsApparentPower();
-                return new Value(new Power(lp.Value - (decimal)rp.Value, PowerUnit.Watt), Element.UnitFormatter);
+                return new Value(new Power(lp.Watts - (decimal)rp.Voltamperes, PowerUnit.Watt), Element.UnitFormatter);
             }
             else if (left.IsApparentPower() && right.IsPower())
             {
                 ApparentPower lp = left.AsApparentPower();
                 Power rp = right.AsPower();
-                return new Value(new Power((decimal)lp.Value - rp.Value, PowerUnit.Watt), Element.UnitFormatter);
+                return new Value(new Power((decimal)lp.Voltamperes - rp.Watts, PowerUnit.Watt), Element.UnitFormatter);
             }
             return null;
         }

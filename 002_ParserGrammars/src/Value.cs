@@ -31,14 +31,16 @@ namespace Parser.Grammars
         /// </summary>
         private IUnitFormatter _unitFormatter = new DefaultUnitFormatter();
 
+        /// <summary>
+        /// UnitsNet 5 gives Power / Power as a decimal; it is kept as the double the rest expects.
+        /// </summary>
         public Value(Object value)
         {
-            val = value;
+            val = value is decimal d ? (double)d : value;
         }
 
-        public Value(Object Value, IUnitFormatter unitFormatter)
+        public Value(Object Value, IUnitFormatter unitFormatter) : this(Value)
         {
-            val = Value;
             _unitFormatter = unitFormatter;
         }
 

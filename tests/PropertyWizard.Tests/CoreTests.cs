@@ -181,6 +181,15 @@ namespace PropertyWizard.Tests
             vm.OKCommand.Execute(null);
             Assert.Null(vm.Error);
             Assert.True(vm.DialogResult);
+
+            // A text changed after an earlier parse is parsed again.
+            vm = new EditPWFormulaViewModel(new PWFormulaFactory()) { Category = "Walls", TargetProperty = "", FormulaText = "Width" };
+            vm.OKCommand.Execute(null);
+            vm.FormulaText = "Width *";
+            vm.TargetProperty = "Mark";
+            vm.OKCommand.Execute(null);
+            Assert.Contains("Syntax error", vm["FormulaText"]);
+            Assert.Null(vm.DialogResult);
         }
     }
 }

@@ -25,7 +25,10 @@ namespace PropertyWizard.Tests
         {
             Assert.Equal(2.5, Eval("2 m + 50 cm").AsLengthInMeters(), 9);
             Assert.Equal(2300.0, Eval("10 A * 230 V").AsPowerInWatts(), 9);
-            Assert.Equal(150.0, Eval("100 W + 50 VA").AsPowerInWatts(), 9);
+            Assert.Equal(2500.0, Eval("2 kW + 500 VA").AsPowerInWatts(), 9);
+            Assert.Equal(900.0, Eval("1 kVA - 100 W").AsPowerInWatts(), 9);
+            Assert.Equal(true, Eval("2 kW / 500 W == 4").AsObject());
+            Assert.Equal(2.0, Eval("sqrt(2 kW / 500 W)").AsObject());
             Assert.Equal(10.0, Eval("2300 W / 230 V").AsElectricCurrentInAmperes(), 9);
             Assert.Equal(100.0, Eval("100 sqft").AsAreaInSquareFeet(), 9);
             Assert.True(Eval("-(5 m)").IsLength());
@@ -96,8 +99,8 @@ namespace PropertyWizard.Tests
         [Fact]
         public void SyntaxErrorReachesCaller()
         {
-            var e = Assert.ThrowsAny<Exception>(() => new Formula("1 + * 2"));
-            Assert.Contains("position 5", e.Message);
+            var e = Assert.ThrowsAny<Exception>(() => new Formula("1 +\n2 +\n  * 3"));
+            Assert.Contains("line 3, position 3", e.Message);
             Assert.ThrowsAny<Exception>(() => new Formula("1 # 2"));
         }
 

@@ -81,16 +81,12 @@ namespace PropertyWizard.Core
         public string Name { get; set; } = "";
 
         /// <summary>
-        /// Rebuilds only if a parsed formula already exists. Otherwise parsing waits until
-        /// GetSetParserFormula is called, so setting FormulaText may throw only after a first
-        /// parse.
+        /// Drops the old parse, so the new text is parsed when GetSetParserFormula is next called
+        /// and setting FormulaText does not throw.
         /// </summary>
         internal void ResetFormulaText()
         {
-            if (_parserFormula != null)
-            {
-                _parserFormula = new Formula(_formulaText);
-            }
+            _parserFormula = null;
         }
 
         internal Formula GetSetParserFormula()
