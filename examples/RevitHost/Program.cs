@@ -1,5 +1,5 @@
 // Revit's part of running PropertyWizard, on the Revit stand-in: a user's model, the add-in loaded
-// from its manifest, the model opened, commands run from the ribbon, an edit, Revit's idle time in
+// from its manifest, the model opened, its commands run from External Tools, an edit, Revit's idle time in
 // which the add-in writes, then save, synchronize, close and shut down.
 using System.Reflection;
 using System.Xml.Linq;
@@ -27,7 +27,8 @@ public static class Program
         Console.WriteLine($"Model {path}: 3 walls, a sheet, PropertyWizard switched on, one formula stored.");
 
         // Revit reads the manifest and creates the application class it names.
-        XElement addIn = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "PWRevit.addin")).Root.Element("AddIn");
+        var addIns = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "PWRevit.addin")).Root.Elements("AddIn").ToList();
+        XElement addIn = addIns.Single(a => (string)a.Attribute("Type") == "Application");
         string assembly = Path.Combine(AppContext.BaseDirectory, addIn.Element("Assembly").Value);
         string className = addIn.Element("FullClassName").Value;
         var uiApp = new UIControlledApplication(revit, new AddInId(Guid.Parse(addIn.Element("ClientId").Value)));
@@ -57,8 +58,11 @@ public static class Program
         }
 
         Document doc = revit.OpenDocumentFile(path);
-        RunCommand(revit, assembly, "PWRevit.CommandAddBadFormula");
-        RunCommand(revit, assembly, "PWRevit.CommandRevitTest");
+        // Revit lists the manifest's commands under External Tools; each is run once.
+        foreach (XElement command in addIns.Where(a => (string)a.Attribute("Type") == "Command"))
+        {
+            RunCommand(revit, Path.Combine(AppContext.BaseDirectory, command.Element("Assembly").Value), command.Element("FullClassName").Value);
+        }
 
         Element wall = new FilteredElementCollector(doc).OfCategory(BuiltInCategory.OST_Walls).WhereElementIsNotElementType().First();
         Edit(doc, () => wall.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH).Set(25.0));
@@ -131,7 +135,7 @@ public static class Program
     }
 
     /// <summary>
-    /// A click on a ribbon button: the command class is created and run on the active model.
+    /// A click on an External Tools entry: the command class is created and run on the active model.
     /// </summary>
     static void RunCommand(Application revit, string assembly, string className)
     {

@@ -1,3 +1,4 @@
+using System.Xml.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PropertyWizard.UI;
@@ -86,6 +87,12 @@ namespace PropertyWizard.Tests
             try
             {
                 new MainViewModel(session.PWDoc(source.Doc), session.Context).Export(path);
+                // A formula of a category the target model doesn't have, ahead of the others.
+                var file = XDocument.Load(path);
+                var wallz = new XElement(file.Root.Elements().First());
+                wallz.SetAttributeValue("Category", "Wallz");
+                file.Root.AddFirst(wallz);
+                file.Save(path);
 
                 var target = session.SwitchedOnModel();
                 var wall = target.AddWall(10);
@@ -96,6 +103,17 @@ namespace PropertyWizard.Tests
                 var pwDoc = session.PWDoc(target.Doc);
                 pwDoc.RunFormulas(pwDoc.GetFormulas());
                 Assert.Equal("L=3048 mm", wall.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
+
+                // Edit keeps the formula's name and place in the list.
+                var door = pwDoc.GetFormulas().Single(f => f.CategoryText == "Doors");
+                door.Name = "door width note";
+                door.SortOrder = 2;
+                pwDoc.UpdateFormula(door);
+                viewModel.SelectedFormula = door;
+                viewModel.ShowEditDialog = edit => { edit.FormulaText = "\"E\""; return true; };
+                viewModel.EditCommand.Execute(null);
+                var edited = pwDoc.GetFormulas().Single(f => f.Id == door.Id);
+                Assert.Equal(("door width note", 2, "\"E\""), (edited.Name, edited.SortOrder, edited.FormulaText));
             }
             finally
             {

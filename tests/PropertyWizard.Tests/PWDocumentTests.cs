@@ -48,6 +48,27 @@ namespace PropertyWizard.Tests
         }
 
         [Fact]
+        public void ATargetIsReEvaluatedAfterItsSourceChangesWhateverItsFirstResult()
+        {
+            using var session = new RevitSession();
+            var model = session.SwitchedOnModel();
+            var upToDate = model.AddWall(10);
+            model.Change(() => upToDate.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).Set("Ada"));
+            var formula = session.AddFormula(model.Doc, "Walls", "Comments", "if(ProjectInfo.Author == \"Bad\", 1 m + 1 kg, ProjectInfo.Author)");
+            session.PWDoc(model.Doc).RunFormulas(new[] { formula });
+
+            var author = model.Doc.ProjectInformation.GetParameters("Author").Single();
+            model.Change(() => author.Set("Bad"));
+            var failed = model.AddWall(5);
+            session.RunTasks();
+            Assert.Null(Comments(failed));
+
+            model.Change(() => author.Set("Grace"));
+            session.RunTasks();
+            Assert.Equal(new[] { "Grace", "Grace" }, new[] { upToDate, failed }.Select(Comments));
+        }
+
+        [Fact]
         public void NothingIsWrittenWherePropertyWizardIsOffOrTheModelReadOnly()
         {
             using var session = new RevitSession();

@@ -218,15 +218,15 @@ namespace PropertyWizard.Core
         {
             var pwResults = new PWResults();
             pwResults[formula] = results;
-            WriteResults(pwResults);
+            WriteResults(pwResults, new Dictionary<IFormula, List<IPWElement>> { [formula] = elements });
         }
 
         /// <summary>
         /// Borrows what a workshared model needs, then writes every RESULT_UPDATE in one
-        /// transaction (none when nothing is pending) and records which elements each result read.
-        /// Returns false when the transaction did not commit.
+        /// transaction (none when nothing is pending) and records which elements each evaluated
+        /// element read. Returns false when the transaction did not commit.
         /// </summary>
-        private bool WriteResults(PWResults pwResults)
+        private bool WriteResults(PWResults pwResults, Dictionary<IFormula, List<IPWElement>> evaluated)
         {
             var pending = pwResults.Values.SelectMany(r => r).Where(r => r.Result == PWUpdateResult.RESULT_UPDATE).ToList();
 
@@ -271,7 +271,7 @@ namespace PropertyWizard.Core
 
             if (committed)
             {
-                UpdateMap(pwResults);
+                UpdateMap(evaluated);
                 if (sheetNumberChanged)
                 {
                     _context.RefreshProjectBrowser();
@@ -281,17 +281,19 @@ namespace PropertyWizard.Core
         }
 
         /// <summary>
-        /// Records what each evaluated element read, and watches the sources not watched before.
+        /// Records what each evaluated element read, whatever its result, and watches the sources
+        /// not watched before. An element that read nothing (skipped, or not of the formula's
+        /// category) keeps what was recorded.
         /// </summary>
-        private void UpdateMap(PWResults pwResults)
+        private void UpdateMap(Dictionary<IFormula, List<IPWElement>> evaluated)
         {
             var newSources = new List<IRvtElementId>();
-            foreach (var pair in pwResults)
+            foreach (var pair in evaluated)
             {
-                foreach (IResult r in pair.Value.Where(r => r.Element != null))
+                foreach (IPWElement element in pair.Value.Where(e => e.SourceElements.Count > 0))
                 {
-                    var sources = r.Element.SourceElements.Where(s => s != null).GroupBy(s => s.UniqueId).ToDictionary(g => g.Key, g => g.First());
-                    foreach (string uid in _elementFormulaMap.UpdateMap(pair.Key.Id, r.Element.ElementUniqueId, sources.Keys).ToList())
+                    var sources = element.SourceElements.Where(s => s != null).GroupBy(s => s.UniqueId).ToDictionary(g => g.Key, g => g.First());
+                    foreach (string uid in _elementFormulaMap.UpdateMap(pair.Key.Id, element.ElementUniqueId, sources.Keys).ToList())
                     {
                         newSources.Add(sources[uid].EleId);
                     }
@@ -326,8 +328,9 @@ namespace PropertyWizard.Core
                 return results;
             }
 
-            CheckFormulas(formulas, results);
-            results.OverallResult = WriteResults(results) ? OverallResult.Success : OverallResult.Failed_TransactionCancelled;
+            var evaluated = new Dictionary<IFormula, List<IPWElement>>();
+            CheckFormulas(formulas, results, evaluated);
+            results.OverallResult = WriteResults(results, evaluated) ? OverallResult.Success : OverallResult.Failed_TransactionCancelled;
             return results;
         }
 
@@ -335,7 +338,7 @@ namespace PropertyWizard.Core
         /// Evaluates without writing. A formula that does not parse gets no results, and
         /// PWResults shows its parser error.
         /// </summary>
-        internal PWResults CheckFormulas(IEnumerable<IFormula> formulas, PWResults results = null)
+        internal PWResults CheckFormulas(IEnumerable<IFormula> formulas, PWResults results = null, Dictionary<IFormula, List<IPWElement>> evaluated = null)
         {
             results ??= new PWResults();
             bool ignoreAllErrors = false;
@@ -347,6 +350,7 @@ namespace PropertyWizard.Core
                     continue;
                 }
                 var elements = ToPWElements(_rvtDoc.GetElementsByCategory(formula.CategoryText, formula.TargetsTypeProperty));
+                if (evaluated != null) evaluated[formula] = elements;
                 results[formula] = formula.ApplyToElements(elements, AskAboutError, ref ignoreAllErrors).ToList();
             }
             return results;

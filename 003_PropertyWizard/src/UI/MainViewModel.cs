@@ -23,6 +23,7 @@ namespace PropertyWizard.UI
         {
             _pwDoc = pwDoc;
             _context = context;
+            ShowEditDialog = viewModel => new EditPWFormulaWindow(viewModel).ShowDialog(_context.WindowHelper);
             Refresh();
         }
 
@@ -43,6 +44,11 @@ namespace PropertyWizard.UI
         /// </summary>
         internal Func<string> AskExportPath { get; set; }
         internal Func<string> AskImportPath { get; set; }
+
+        /// <summary>
+        /// Shows the edit-formula dialog; true when the user pressed OK.
+        /// </summary>
+        internal Func<EditPWFormulaViewModel, bool?> ShowEditDialog { get; set; }
 
         public ICommand AddCommand => new DelegateCommand(Add);
         public ICommand EditCommand => new DelegateCommand(Edit);
@@ -72,7 +78,7 @@ namespace PropertyWizard.UI
             {
                 Categories = _pwDoc.RvtDoc.GetCategoryNames().OrderBy(n => n)
             };
-            if (new EditPWFormulaWindow(viewModel).ShowDialog(_context.WindowHelper) == true)
+            if (ShowEditDialog(viewModel) == true)
             {
                 _pwDoc.AddFormula(viewModel.Formula);
                 Refresh();
@@ -90,7 +96,9 @@ namespace PropertyWizard.UI
                 TargetProperty = SelectedFormula.TargetProperty,
                 FormulaText = SelectedFormula.FormulaText
             };
-            if (new EditPWFormulaWindow(viewModel).ShowDialog(_context.WindowHelper) == true)
+            viewModel.Formula.Name = SelectedFormula.Name;
+            viewModel.Formula.SortOrder = SelectedFormula.SortOrder;
+            if (ShowEditDialog(viewModel) == true)
             {
                 _pwDoc.UpdateFormula(viewModel.Formula);
                 Refresh();
@@ -131,14 +139,15 @@ namespace PropertyWizard.UI
         }
 
         /// <summary>
-        /// Adds each formula of such a file to the model; elements that are not formulas are skipped.
+        /// Adds each formula of such a file to the model; elements that are not formulas, and formulas
+        /// of a category the model doesn't have, are skipped.
         /// </summary>
         internal void Import(string path)
         {
             foreach (XElement element in XDocument.Load(path).Root.Elements(PWFormula.FORMULA_ELEMENT))
             {
                 PWFormula formula = PWFormula.CreateFormula(element);
-                if (formula != null)
+                if (formula != null && _pwDoc.RvtDoc.CategoryExists(formula.CategoryText))
                 {
                     _pwDoc.AddFormula(formula);
                 }
