@@ -12,9 +12,8 @@ namespace Autodesk.Revit.ApplicationServices
         private readonly Dictionary<string, Document> _files = new();
         private readonly List<Document> _openDocuments = new();
 
-        public Application(string versionNumber = "2025")
+        public Application()
         {
-            VersionNumber = versionNumber;
             Create = new Creation.Application();
         }
 
@@ -29,7 +28,7 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string LoginUserId => _loginUserId ?? "";
         public string VersionName => "Autodesk Revit " + VersionNumber;
-        public string VersionNumber { get; }
+        public string VersionNumber => "2025";
         public string VersionBuild => VersionNumber + ".0.0";
         public string SharedParametersFilename { get; set; } = "";
         public Creation.Application Create { get; }

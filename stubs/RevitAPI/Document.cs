@@ -76,7 +76,6 @@ namespace Autodesk.Revit.DB
 
         internal int DocumentId { get; }
         internal Transaction OpenTransaction { get; set; }
-        internal List<FailureMessage> PostedFailures { get; } = new();
 
         public Units GetUnits() => _units;
 
@@ -98,9 +97,7 @@ namespace Autodesk.Revit.DB
 
         public FailureMessageKey PostFailure(FailureMessage failure)
         {
-            Transaction t = RequireTransaction();
-            PostedFailures.Add(failure);
-            t.RecordUndo(() => PostedFailures.Remove(failure));
+            RequireTransaction();
             return new FailureMessageKey();
         }
 

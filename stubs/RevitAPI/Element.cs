@@ -124,24 +124,22 @@ namespace Autodesk.Revit.DB
     /// </summary>
     public class ViewSheet : View
     {
-        private readonly Parameter _sheetNumber;
-
         public ViewSheet(Document document, string sheetNumber, string name) : base(document, BuiltInCategory.OST_Sheets, name, false)
         {
-            _sheetNumber = AddParameter(new InternalDefinition("Sheet Number", SpecTypeId.String.Text, BuiltInParameter.SHEET_NUMBER), true);
+            AddParameter(new InternalDefinition("Sheet Number", SpecTypeId.String.Text, BuiltInParameter.SHEET_NUMBER), true);
             SheetNumber = sheetNumber;
         }
 
         public string SheetNumber
         {
-            get => _sheetNumber.AsString();
+            get => get_Parameter(BuiltInParameter.SHEET_NUMBER).AsString();
             set
             {
                 if (string.IsNullOrWhiteSpace(value))
                     throw new Exceptions.ArgumentException("Sheet number cannot be empty.");
                 if (Document.Elements.OfType<ViewSheet>().Any(s => s != this && s.SheetNumber == value))
                     throw new Exceptions.ArgumentException("Sheet number is already in use.");
-                _sheetNumber.SetValue(value);
+                get_Parameter(BuiltInParameter.SHEET_NUMBER).SetValue(value);
             }
         }
     }

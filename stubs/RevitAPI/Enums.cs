@@ -1,5 +1,6 @@
 // Stand-in for the Revit API: enumerations. BuiltInCategory keeps Revit's numeric values, which
-// PropertyWizard relies on; the lists hold only the members that the add-in and its tests name.
+// PropertyWizard relies on; the lists hold only the members that the add-in, its tests, the example
+// host or the stand-in itself name.
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -35,7 +36,6 @@ namespace Autodesk.Revit.DB
 
     public enum StorageType
     {
-        None,
         Integer,
         Double,
         String,
@@ -44,11 +44,9 @@ namespace Autodesk.Revit.DB
 
     public enum CategoryType
     {
-        Invalid,
         Model,
         Annotation,
-        Internal,
-        AnalyticalModel
+        Internal
     }
 
     public enum TransactionStatus
@@ -57,41 +55,23 @@ namespace Autodesk.Revit.DB
         Started,
         RolledBack,
         Committed,
-        Pending,
-        Error,
-        Proceed
+        Error
     }
 
     public enum ChangePriority
     {
-        GridsLevelsReferencePlanes,
-        Annotations,
-        FloorsRoofsStructuralWalls,
-        DoorsOpeningsWindows,
-        FreeStandingComponents,
-        MEPAccessoriesFittingsSegmentsWires,
-        MEPFixtures,
-        MEPSystems,
-        Views,
-        RoomsSpacesZones,
-        Structure,
-        Rebar,
-        MassingAndDivisionSurfaces
+        FloorsRoofsStructuralWalls
     }
 
     public enum ModelUpdatesStatus
     {
         CurrentWithCentral,
-        NotYetInCentral,
         UpdatedInCentral,
         DeletedInCentral
     }
 
     public enum FailureSeverity
     {
-        None,
-        Warning,
-        Error,
-        DocumentCorruption
+        Warning
     }
 }

@@ -3,9 +3,7 @@ namespace Autodesk.Revit.DB.Events
 {
     public enum RevitAPIEventStatus
     {
-        Failed = -1,
-        Succeeded = 0,
-        Cancelled = 1
+        Succeeded = 0
     }
 
     public class ApplicationInitializedEventArgs : EventArgs { }

@@ -6,15 +6,13 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     {
         private static readonly Dictionary<Guid, Schema> _schemas = new();
 
-        internal Schema(Guid guid, string name, Dictionary<string, Type> fields)
+        internal Schema(Guid guid, Dictionary<string, Type> fields)
         {
             GUID = guid;
-            SchemaName = name;
             Fields = fields;
         }
 
         public Guid GUID { get; }
-        public string SchemaName { get; }
         internal Dictionary<string, Type> Fields { get; }
 
         public static Schema Lookup(Guid guid)
@@ -35,16 +33,11 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     public class SchemaBuilder
     {
         private readonly Guid _guid;
-        private string _name = "";
         private readonly Dictionary<string, Type> _fields = new();
 
         public SchemaBuilder(Guid guid) { _guid = guid; }
 
-        public SchemaBuilder SetSchemaName(string name)
-        {
-            _name = name;
-            return this;
-        }
+        public SchemaBuilder SetSchemaName(string name) => this;
 
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType)
         {
@@ -54,7 +47,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Schema Finish()
         {
-            var schema = new Schema(_guid, _name, new Dictionary<string, Type>(_fields));
+            var schema = new Schema(_guid, new Dictionary<string, Type>(_fields));
             Schema.Register(schema);
             return schema;
         }

@@ -1,4 +1,5 @@
-// Stand-in for the Revit API: failure definitions and the warnings posted to a model.
+// Stand-in for the Revit API: failure definitions and the warnings posted to a model. A warning
+// must have a registered definition and is posted inside a transaction; nothing here shows it.
 namespace Autodesk.Revit.DB
 {
     public class FailureDefinitionId
@@ -9,29 +10,19 @@ namespace Autodesk.Revit.DB
 
     public class FailureDefinition
     {
-        private static readonly Dictionary<Guid, FailureDefinition> _definitions = new();
+        private static readonly HashSet<Guid> _definitions = new();
 
-        private FailureDefinition(FailureDefinitionId id, FailureSeverity severity, string messageString)
-        {
-            Id = id;
-            Severity = severity;
-            MessageString = messageString;
-        }
-
-        public FailureDefinitionId Id { get; }
-        public FailureSeverity Severity { get; }
-        public string MessageString { get; }
+        private FailureDefinition() { }
 
         public static FailureDefinition CreateFailureDefinition(FailureDefinitionId id, FailureSeverity severity, string messageString)
         {
-            var definition = new FailureDefinition(id, severity, messageString);
-            lock (_definitions) _definitions[id.Guid] = definition;
-            return definition;
+            lock (_definitions) _definitions.Add(id.Guid);
+            return new FailureDefinition();
         }
 
-        internal static FailureDefinition Find(FailureDefinitionId id)
+        internal static bool IsRegistered(FailureDefinitionId id)
         {
-            lock (_definitions) return id != null && _definitions.TryGetValue(id.Guid, out var d) ? d : null;
+            lock (_definitions) return id != null && _definitions.Contains(id.Guid);
         }
     }
 
@@ -39,18 +30,10 @@ namespace Autodesk.Revit.DB
     {
         public FailureMessage(FailureDefinitionId id)
         {
-            Definition = FailureDefinition.Find(id) ?? throw new Exceptions.ArgumentException("The failure definition is not registered.");
+            if (!FailureDefinition.IsRegistered(id)) throw new Exceptions.ArgumentException("The failure definition is not registered.");
         }
 
-        internal FailureDefinition Definition { get; }
-        internal List<ElementId> FailingElements { get; } = new();
-
-        public FailureMessage SetFailingElement(ElementId id)
-        {
-            FailingElements.Clear();
-            FailingElements.Add(id);
-            return this;
-        }
+        public FailureMessage SetFailingElement(ElementId id) => this;
     }
 
     public class FailureMessageKey { }

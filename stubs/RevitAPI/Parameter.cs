@@ -66,7 +66,6 @@ namespace Autodesk.Revit.DB
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; }
         public bool HasValue { get; private set; }
-        public bool IsShared => (Definition as InternalDefinition)?.Guid != null;
 
         private static StorageType StorageTypeOf(ForgeTypeId dataType)
         {
@@ -100,9 +99,9 @@ namespace Autodesk.Revit.DB
         {
             object oldValue = _value;
             bool oldHasValue = HasValue;
+            Element.Changed(() => { _value = oldValue; HasValue = oldHasValue; });
             _value = value;
             HasValue = true;
-            Element.Changed(() => { _value = oldValue; HasValue = oldHasValue; });
         }
 
         internal Parameter CopyFor(Element element)
@@ -133,7 +132,6 @@ namespace Autodesk.Revit.DB
 
         internal DefinitionFile(string filename)
         {
-            Filename = filename;
             var groupNames = new Dictionary<string, string>();
             foreach (string[] cols in File.ReadAllLines(filename).Select(l => l.Split('\t')))
             {
@@ -150,7 +148,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public string Filename { get; }
         public DefinitionGroups Groups { get; } = new DefinitionGroups();
     }
 

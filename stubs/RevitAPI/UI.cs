@@ -10,8 +10,7 @@ namespace Autodesk.Revit.UI
     public enum Result
     {
         Failed = -1,
-        Succeeded = 0,
-        Cancelled = 1
+        Succeeded = 0
     }
 
     public interface IExternalApplication
@@ -76,16 +75,7 @@ namespace Autodesk.Revit.UI
 
     public class PushButtonData : RibbonItemData
     {
-        public PushButtonData(string name, string text, string assemblyName, string className) : base(name)
-        {
-            Text = text;
-            AssemblyName = assemblyName;
-            ClassName = className;
-        }
-
-        public string Text { get; set; }
-        public string AssemblyName { get; set; }
-        public string ClassName { get; set; }
+        public PushButtonData(string name, string text, string assemblyName, string className) : base(name) { }
     }
 
     public class RibbonItem
@@ -99,33 +89,20 @@ namespace Autodesk.Revit.UI
 
     public class PushButton : RibbonItem
     {
-        internal PushButton(PushButtonData data) : base(data.Name)
-        {
-            ItemText = data.Text;
-            AssemblyName = data.AssemblyName;
-            ClassName = data.ClassName;
-        }
+        internal PushButton(PushButtonData data) : base(data.Name) { }
 
-        public string ItemText { get; }
-        public string AssemblyName { get; }
-        public string ClassName { get; }
         public System.Windows.Media.ImageSource Image { get; set; }
         public System.Windows.Media.ImageSource LargeImage { get; set; }
     }
 
     public enum ContextualHelpType
     {
-        None,
-        Url,
-        ChmFile,
-        ContextId
+        Url
     }
 
     public class ContextualHelp
     {
-        public ContextualHelp(ContextualHelpType helpType, string helpPath) { HelpType = helpType; HelpPath = helpPath; }
-        public ContextualHelpType HelpType { get; }
-        public string HelpPath { get; }
+        public ContextualHelp(ContextualHelpType helpType, string helpPath) { }
     }
 
     public class UIApplication
@@ -162,10 +139,7 @@ namespace Autodesk.Revit.UI
 
     public enum ExternalEventRequest
     {
-        Accepted,
-        Pending,
-        Denied,
-        TimedOut
+        Accepted
     }
 
     /// <summary>
@@ -187,8 +161,7 @@ namespace Autodesk.Revit.UI
 
         public ExternalEventRequest Raise()
         {
-            if (_handler == null || Host == null) return ExternalEventRequest.Denied;
-            _handler.Execute(new UIApplication(Host));
+            if (_handler != null && Host != null) _handler.Execute(new UIApplication(Host));
             return ExternalEventRequest.Accepted;
         }
 
@@ -311,8 +284,7 @@ namespace Autodesk.Revit.Attributes
 {
     public enum TransactionMode
     {
-        Manual = 1,
-        ReadOnly = 2
+        Manual = 1
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -20,7 +20,6 @@ namespace Autodesk.Revit.DB
             _guid = guid;
         }
 
-        public Guid GetGUID() => _guid;
         public bool Equals(UpdaterId other) => other != null && _guid == other._guid && _addInId.GetGUID() == other._addInId.GetGUID();
         public override bool Equals(object obj) => Equals(obj as UpdaterId);
         public override int GetHashCode() => _guid.GetHashCode();
@@ -64,7 +63,6 @@ namespace Autodesk.Revit.DB
         private class Registration
         {
             public IUpdater Updater;
-            public bool Optional;
             public List<(Document Document, Func<Element, bool> Matches, ChangeType ChangeType)> Triggers = new();
         }
 
@@ -78,7 +76,7 @@ namespace Autodesk.Revit.DB
 
         public static void UnregisterUpdater(UpdaterId id) => _updaters.Remove(Get(id));
 
-        public static void SetIsUpdaterOptional(UpdaterId id, bool isOptional) => Get(id).Optional = isOptional;
+        public static void SetIsUpdaterOptional(UpdaterId id, bool isOptional) => Get(id);
 
         public static void AddTrigger(UpdaterId id, Document document, ElementFilter filter, ChangeType change) =>
             Get(id).Triggers.Add((document, filter.PassesFilter, change));

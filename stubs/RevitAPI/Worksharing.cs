@@ -9,9 +9,7 @@ namespace Autodesk.Revit.DB
 
     public class TransactWithCentralOptions
     {
-        private ICentralLockedCallback _lockCallback;
-
-        public void SetLockCallback(ICentralLockedCallback lockCallback) { _lockCallback = lockCallback; }
+        public void SetLockCallback(ICentralLockedCallback lockCallback) { }
     }
 
     public static class WorksharingUtils

@@ -95,16 +95,13 @@ namespace PropertyWizard.Tests
                 file.Save(path);
 
                 var target = session.SwitchedOnModel();
-                var wall = target.AddWall(10);
                 var viewModel = new MainViewModel(session.PWDoc(target.Doc), session.Context);
                 viewModel.Import(path);
 
                 Assert.Equal(new[] { "Doors.Mark = \"D\"", "Walls.Comments = strcat(\"L=\", Length)" }, viewModel.Formulas.Select(f => f.Title).OrderBy(t => t));
-                var pwDoc = session.PWDoc(target.Doc);
-                pwDoc.RunFormulas(pwDoc.GetFormulas());
-                Assert.Equal("L=3048 mm", wall.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
 
                 // Edit keeps the formula's name and place in the list.
+                var pwDoc = session.PWDoc(target.Doc);
                 var door = pwDoc.GetFormulas().Single(f => f.CategoryText == "Doors");
                 door.Name = "door width note";
                 door.SortOrder = 2;

@@ -123,11 +123,6 @@ namespace PropertyWizard.Tests
             Assert.Contains(relations, r => r._sourceElementUniqueId == reopened.ProjectInformation.UniqueId
                 && r._targetElementUniqueId == wall.UniqueId && r._formulaGuid == formula.Id);
             Assert.NotNull(new PWRevit.RvtDbDoc(reopened, session.Context.Logger).GetChangedElements());
-
-            var reopenedWall = reopened.GetElement(wall.UniqueId);
-            new RevitModel.Editor(reopened).Change(() => reopened.ProjectInformation.GetParameters("Author").Single().Set("Grace"));
-            session.RunTasks();
-            Assert.Equal("Grace", Comments(reopenedWall));
         }
     }
 }

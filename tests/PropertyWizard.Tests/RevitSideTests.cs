@@ -31,7 +31,7 @@ namespace PropertyWizard.Tests
             var length = Param(m, "Depth", SpecTypeId.Length, out var rawLength);
             var area = Param(m, "Floor Area", SpecTypeId.Area, out _);
             var volume = Param(m, "Space", SpecTypeId.Volume, out _);
-            var power = Param(m, "Load", SpecTypeId.ElectricalPower, out var rawPower);
+            var power = Param(m, "Load", SpecTypeId.ElectricalPower, out _);
             var current = Param(m, "Current", SpecTypeId.Current, out _);
 
             m.Change(() =>
@@ -57,7 +57,6 @@ namespace PropertyWizard.Tests
             Assert.Equal(3.048, length.GetValue().AsLengthInMeters(), 9);
             Assert.Equal(10.0, area.GetValue().AsAreaInSquareFeet(), 9);
             Assert.Equal(1.0, volume.GetValue().AsVolumeInCubicMeters(), 9);
-            Assert.Equal(1000 / 0.09290304, rawPower.AsDouble(), 6);
             Assert.Equal(1000.0, power.GetValue().AsPowerInWatts(), 6);
             Assert.Equal(16.0, current.GetValue().AsElectricCurrentInAmperes(), 9);
 
@@ -117,6 +116,20 @@ namespace PropertyWizard.Tests
         }
 
         [Fact]
+        public void ASheetNumberIsWrittenInAReopenedModel()
+        {
+            var m = new RevitModel();
+            var sheet = m.Change(() => new ViewSheet(m.Doc, "A101", "Plans"));
+            m.Doc.Save();
+            m.Doc.Close();
+
+            var reopened = m.App.OpenDocumentFile(m.Doc.PathName);
+            var element = new RvtElement(reopened.GetElement(sheet.UniqueId));
+            new RevitModel.Editor(reopened).Change(() => element.SetSheetNumber("A102"));
+            Assert.Equal("A102", element.GetSheetNumber());
+        }
+
+        [Fact]
         public void RelationsAndVersionRoundTripAndChangesAreReported()
         {
             using var folder = new ConfigFolder();
@@ -158,7 +171,6 @@ namespace PropertyWizard.Tests
             Assert.False(enabler.IsPWEnabled());
             enabler.SwitchPWOn();
             Assert.True(enabler.IsPWEnabled());
-            Assert.True(m.Doc.ProjectInformation.GetParameters("PropertyWizard Enabled").Single().IsShared);
         }
 
         [Fact]

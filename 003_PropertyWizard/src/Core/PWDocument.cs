@@ -41,8 +41,8 @@ namespace PropertyWizard.Core
             _formulasStore = _rvtDoc.SetupFormulasStore(_context.FormulaFactory);
             _unitFormatter = _rvtDoc.SetupUnitFormatter();
             _triggerManager = new TriggerManager(_rvtDoc, _context);
-            // A read-only model holds its writes back.
-            _taskManager = new PWTaskManager(() => !_rvtDoc.IsReadOnly);
+            // QueueUpdates queues nothing for a read-only model, so every queued write may run.
+            _taskManager = new PWTaskManager(() => true);
             _elementFormulaMap.AddRelations(_rvtDoc.ReadElementFormulaMap());
 
             if (IsPWEnabled)

@@ -7,7 +7,6 @@ namespace IPropertyWizard
     /// </summary>
     public interface IFormulasStore
     {
-        void RefreshRecords();
         void AddFormula(IFormula f);
         void UpdateFormula(IFormula f);
         void DeleteFormula(IFormula f);

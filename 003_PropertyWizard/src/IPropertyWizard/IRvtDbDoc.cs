@@ -20,9 +20,7 @@ namespace IPropertyWizard
         bool CategoryExists(string categoryName);
         IFormulasStore SetupFormulasStore(IFormulaFactory formulaFactory);
         IUnitFormatter SetupUnitFormatter();
-        void UpdateUnitFormatter(IUnitFormatter formatter);
         ICollection<string> GetCategoryNames();
-        ICollection<ICategory> GetCategories();
         IRvtElement GetElement(IRvtElementId id);
         IRvtElement GetElement(string uniqueId);
         IEnumerable<IRvtElement> GetElementsByCategory(string categoryName, bool getTypeElements);
@@ -30,7 +28,6 @@ namespace IPropertyWizard
         bool IsElementBorrowedAndUpToDate(IRvtElementId elementId, ISet<IRvtElementId> borrowedElementIds);
         bool WrapInTransaction(Action<Func<IFormula, IResult, PWResultResponse>, IResults> action,
             Func<IFormula, IResult, PWResultResponse> checkResult, IResults results, string actionName);
-        bool CanGetDocumentVersion();
         IRvtDocumentDifference GetChangedElements();
         void SaveDocVersion();
         void SaveElementFormulaMap(IEnumerable<ElementFormulaRelation> relations);

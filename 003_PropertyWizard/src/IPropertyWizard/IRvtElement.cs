@@ -13,7 +13,6 @@ namespace IPropertyWizard
         string CategoryName { get; }
         bool IsElementType { get; }
         bool IsNotInGroup { get; }
-        bool IsGlobalParameter { get; }
         string GetSheetNumber();
         void SetSheetNumber(string newNumber);
         Value LocalToWorld(Value value);
