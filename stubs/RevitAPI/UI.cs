@@ -83,8 +83,7 @@ namespace Autodesk.Revit.UI
         internal RibbonItem(string name) { Name = name; }
         public string Name { get; }
         public string ToolTip { get; set; }
-        public ContextualHelp ContextualHelp { get; private set; }
-        public void SetContextualHelp(ContextualHelp contextualHelp) { ContextualHelp = contextualHelp; }
+        public void SetContextualHelp(ContextualHelp contextualHelp) { }
     }
 
     public class PushButton : RibbonItem
