@@ -61,7 +61,7 @@ namespace Autodesk.Revit.ApplicationServices
         {
             var document = new Document(this, title);
             _openDocuments.Add(document);
-            DocumentCreated?.Invoke(this, new DocumentCreatedEventArgs(document, RevitAPIEventStatus.Succeeded));
+            DocumentCreated?.Invoke(this, new DocumentCreatedEventArgs(document));
             return document;
         }
 
@@ -75,7 +75,7 @@ namespace Autodesk.Revit.ApplicationServices
             Document document = saved.CopyFor(this);
             document.IsReadOnly = readOnly;
             _openDocuments.Add(document);
-            DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document, RevitAPIEventStatus.Succeeded));
+            DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document));
             return document;
         }
 

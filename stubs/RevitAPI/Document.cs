@@ -171,7 +171,7 @@ namespace Autodesk.Revit.DB
             _versions.Add(Guid.NewGuid());
             IsModified = false;
             Application.StoreFile(PathName, CopyFor(null));
-            Application.RaiseDocumentSynchronizedWithCentral(new DocumentSynchronizedWithCentralEventArgs(this, RevitAPIEventStatus.Succeeded));
+            Application.RaiseDocumentSynchronizedWithCentral(new DocumentSynchronizedWithCentralEventArgs(this));
         }
 
         public bool Close(bool saveModified = false)
@@ -179,7 +179,7 @@ namespace Autodesk.Revit.DB
             if (saveModified && IsModified) Save();
             Application.RaiseDocumentClosing(new DocumentClosingEventArgs(this, DocumentId));
             Application.RemoveOpenDocument(this);
-            Application.RaiseDocumentClosed(new DocumentClosedEventArgs(DocumentId, RevitAPIEventStatus.Succeeded));
+            Application.RaiseDocumentClosed(new DocumentClosedEventArgs(DocumentId));
             return true;
         }
 

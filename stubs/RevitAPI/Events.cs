@@ -1,4 +1,5 @@
-// Stand-in for the Revit API: the arguments of the application and document events.
+// Stand-in for the Revit API: the arguments of the application and document events. Every event
+// of the stand-in succeeds.
 namespace Autodesk.Revit.DB.Events
 {
     public enum RevitAPIEventStatus
@@ -10,16 +11,16 @@ namespace Autodesk.Revit.DB.Events
 
     public class DocumentOpenedEventArgs : EventArgs
     {
-        internal DocumentOpenedEventArgs(Document document, RevitAPIEventStatus status) { Document = document; Status = status; }
+        internal DocumentOpenedEventArgs(Document document) { Document = document; }
         public Document Document { get; }
-        public RevitAPIEventStatus Status { get; }
+        public RevitAPIEventStatus Status => RevitAPIEventStatus.Succeeded;
     }
 
     public class DocumentCreatedEventArgs : EventArgs
     {
-        internal DocumentCreatedEventArgs(Document document, RevitAPIEventStatus status) { Document = document; Status = status; }
+        internal DocumentCreatedEventArgs(Document document) { Document = document; }
         public Document Document { get; }
-        public RevitAPIEventStatus Status { get; }
+        public RevitAPIEventStatus Status => RevitAPIEventStatus.Succeeded;
     }
 
     public class DocumentSavingEventArgs : EventArgs
@@ -30,9 +31,9 @@ namespace Autodesk.Revit.DB.Events
 
     public class DocumentSynchronizedWithCentralEventArgs : EventArgs
     {
-        internal DocumentSynchronizedWithCentralEventArgs(Document document, RevitAPIEventStatus status) { Document = document; Status = status; }
+        internal DocumentSynchronizedWithCentralEventArgs(Document document) { Document = document; }
         public Document Document { get; }
-        public RevitAPIEventStatus Status { get; }
+        public RevitAPIEventStatus Status => RevitAPIEventStatus.Succeeded;
     }
 
     public class DocumentClosingEventArgs : EventArgs
@@ -44,8 +45,8 @@ namespace Autodesk.Revit.DB.Events
 
     public class DocumentClosedEventArgs : EventArgs
     {
-        internal DocumentClosedEventArgs(int documentId, RevitAPIEventStatus status) { DocumentId = documentId; Status = status; }
+        internal DocumentClosedEventArgs(int documentId) { DocumentId = documentId; }
         public int DocumentId { get; }
-        public RevitAPIEventStatus Status { get; }
+        public RevitAPIEventStatus Status => RevitAPIEventStatus.Succeeded;
     }
 }
