@@ -197,44 +197,28 @@ namespace PropertyWizard.Tests
         [Fact]
         public void TriggersAreAddedOnceAndTheUpdaterStopsAtTheLicenceCheck()
         {
-            using var folder = new ConfigFolder();
-            var context = TestContext.WithApp();
-            var app = App.ThisApp;
+            using var session = new RevitSession();
+            var app = session.App;
             app._logger.Config.LoggingEnabled = true;
             app._logger.Config.LoggingChoiceSet = true;
             var traces = new List<string>();
             app._logger.Message += (s, e) => traces.Add(e.Message);
 
-            // RvtContext's constructor makes its WPF window helper, which can't load here.
-            var rvtContext = (RvtContext)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(RvtContext));
-            rvtContext.Logger = context.Logger;
-            var updater = RvtUpdater.RegisterUpdater(new AddInId(Guid.NewGuid()), app, context.Logger);
-            rvtContext.Updater = updater;
-            context.Inner = rvtContext;
-            try
-            {
-                var m = new RevitModel();
-                var wall = m.AddWall(10);
-                var doc = new RvtDbDoc(m.Doc, context.Logger);
-                var triggers = new TriggerManager(doc, context);
-                triggers.AddTriggersForFormula(new PWFormula { Id = Guid.NewGuid(), CategoryText = "Walls", TargetProperty = "Mark", FormulaText = "1" });
-                triggers.AddTriggersForFormula(new PWFormula { Id = Guid.NewGuid(), CategoryText = "Walls", TargetProperty = "Comments", FormulaText = "2" });
-                Assert.Equal(2, context.TriggersAdded);
+            var m = new RevitModel();
+            var wall = m.AddWall(10);
+            var triggers = new TriggerManager(session.DbDoc(m.Doc), session.Context);
+            triggers.AddTriggersForFormula(new PWFormula { Id = Guid.NewGuid(), CategoryText = "Walls", TargetProperty = "Mark", FormulaText = "1" });
+            triggers.AddTriggersForFormula(new PWFormula { Id = Guid.NewGuid(), CategoryText = "Walls", TargetProperty = "Comments", FormulaText = "2" });
+            Assert.Equal(2, session.Context.TriggersAdded);
 
-                Application.SignOut();
-                m.SetLength(wall, 11);
-                Assert.Contains("PMUpdater.Execute: Not entitled: FunctionalityNone", traces);
-                Assert.DoesNotContain("PMUpdater.Execute: Starting", traces);
+            Application.SignOut();
+            m.SetLength(wall, 11);
+            Assert.Contains("PMUpdater.Execute: Not entitled: FunctionalityNone", traces);
+            Assert.DoesNotContain("PMUpdater.Execute: Starting", traces);
 
-                Application.SignIn("someone");
-                m.SetLength(wall, 12);
-                Assert.Contains("PMUpdater.Execute: Starting", traces);
-            }
-            finally
-            {
-                Application.SignOut();
-                updater.UnregisterUpdater();
-            }
+            Application.SignIn("someone");
+            m.SetLength(wall, 12);
+            Assert.Contains("PMUpdater.Execute: Starting", traces);
         }
     }
 }
