@@ -59,24 +59,24 @@ internal class APIProperty: IProperty
         ElementId id = (val as ElementId);
         if (id != null)
         {
-            // Resolving an id requires the target to be an Element. A non-Element target makes the
-            // cast yield null and this line throw.
-            return (_targetObject as Element).Document.GetElement(id);
+            // Resolving an id requires the target to be an Element; a non-Element target, such as
+            // a category, has no document to resolve it in and gives null.
+            return (_targetObject as Element)?.Document.GetElement(id);
         }
         return null;
     }
 
     /// <summary>
     /// Same as AsElement, except non-reference values pass through unchanged instead of becoming
-    /// null.
+    /// null, and so does an id on a non-Element target, which has no document to resolve it in.
     /// </summary>
     public object AsObject()
     {
         var val = _propInfo.GetValue(_targetObject);
         ElementId id = val as ElementId;
-        if (id != null)
+        if (id != null && _targetObject is Element element)
         {
-            return (_targetObject as Element).Document.GetElement(id);
+            return element.Document.GetElement(id);
         }
         else
         {

@@ -534,17 +534,16 @@ namespace PWRevit
                 var status = transaction.Start(
                     "PropertyWizard: " + actionName
                 );
-                // If the transaction fails to start, the action is skipped but Commit is still
-                // called and its status decides the result.
+                // If the transaction fails to start, the action is skipped and nothing is
+                // committed, so the result is false.
                 if (TransactionStatus.Started == status)
                 {
                     action(checkResult, results);
                 }
 
-                // Commit runs in every case; the using block rolls back only if Commit is never
-                // reached, e.g. when the action throws.
-                var commitStatus = transaction.Commit();
-                return TransactionStatus.Committed == commitStatus;
+                // Commit runs only on a started transaction; the using block rolls back if Commit
+                // is never reached, e.g. when the action throws.
+                return TransactionStatus.Started == status && TransactionStatus.Committed == transaction.Commit();
             }
         }
 

@@ -169,17 +169,19 @@ public class RvtElement : IRvtElement
     /// <inheritdoc/>
     public IRvtElement? GetTypeElement()
     {
-        var id = _element.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM).AsElementId();
-
-        // The RvtElement constructor throws when the type id resolves to no element.
-        return new RvtElement(_element.Document.GetElement(id));
+        // An element without a type parameter, or whose type id resolves to no element, has no
+        // type element.
+        var id = _element.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId();
+        var type = id == null ? null : _element.Document.GetElement(id);
+        return type == null ? null : new RvtElement(type);
     }
 
     /// <inheritdoc/>
     public IProperty? GetTypeName()
     {
-        var id = _element.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM).AsElementId();
-        return new RvtTypeNameProperty(_element.Document.GetElement(id));
+        var id = _element.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId();
+        var type = id == null ? null : _element.Document.GetElement(id);
+        return type == null ? null : new RvtTypeNameProperty(type);
     }
 
     /// <inheritdoc />

@@ -147,17 +147,20 @@ namespace PWRevit
       // The application's shared-parameter file is temporarily pointed at the bundled file, and
       // the caller's file is restored afterwards.
       this.GetSharedParameterFile(out string oldSPFileName);
-      Definition def = app.OpenSharedParameterFile()?.Groups["PropertyWizard"]?
-                                                   .Definitions["PropertyWizard Enabled"];
-      if (def != null)
+      try
       {
-        Binding binding = inst ? app.Create.NewInstanceBinding(cats) : app.Create.NewTypeBinding(cats);
-        success = InsertParamToMap(def, binding);
-        // Success follows only from the definition being found, not from the result of the binding
-        // insert.
-        success = true;
+        Definition def = app.OpenSharedParameterFile()?.Groups["PropertyWizard"]?
+                                                     .Definitions["PropertyWizard Enabled"];
+        if (def != null)
+        {
+          Binding binding = inst ? app.Create.NewInstanceBinding(cats) : app.Create.NewTypeBinding(cats);
+          success = InsertParamToMap(def, binding);
+        }
       }
-      this.ResetSharedParameterFile(oldSPFileName);
+      finally
+      {
+        this.ResetSharedParameterFile(oldSPFileName);
+      }
       return success;
     }
 

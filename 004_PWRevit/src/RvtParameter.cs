@@ -304,8 +304,11 @@ namespace PWRevit
           return PWUpdateResult.RESULT_UPDATE;
         }
 
-        p.Set(newValue);
-        return PWUpdateResult.RESULT_UPDATED;
+        if (p.Set(newValue))
+        {
+          return PWUpdateResult.RESULT_UPDATED;
+        }
+        throw new InvalidOperationException("RvtParameter.SetParameterAsInteger: Parameter could not be set");
       }
 
       return PWUpdateResult.RESULT_UP_TO_DATE;
@@ -324,8 +327,11 @@ namespace PWRevit
           return PWUpdateResult.RESULT_UPDATE;
         }
 
-        p.Set(newValue);
-        return PWUpdateResult.RESULT_UPDATED;
+        if (p.Set(newValue))
+        {
+          return PWUpdateResult.RESULT_UPDATED;
+        }
+        throw new InvalidOperationException("RvtParameter.SetParameterAsDouble: Parameter could not be set");
       }
 
       return PWUpdateResult.RESULT_UP_TO_DATE;
@@ -342,8 +348,11 @@ namespace PWRevit
           return PWUpdateResult.RESULT_UPDATE;
         }
 
-        p.Set(newValue);
-        return PWUpdateResult.RESULT_UPDATED;
+        if (p.Set(newValue))
+        {
+          return PWUpdateResult.RESULT_UPDATED;
+        }
+        throw new InvalidOperationException("RvtParameter.SetParameterAsString: Parameter could not be set");
       }
 
       return PWUpdateResult.RESULT_UP_TO_DATE;

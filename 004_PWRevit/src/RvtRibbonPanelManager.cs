@@ -18,7 +18,12 @@ namespace PWRevit
 
     public void CreateRibbon(UIControlledApplication uiCtrlApp, ILogger logger)
     {
-      AddRibbonButtons(this.GetOrCreateRibbonPanel(uiCtrlApp, logger));
+      // A panel that could not be had was reported already, and gets no button.
+      RibbonPanel ribbonPanel = this.GetOrCreateRibbonPanel(uiCtrlApp, logger);
+      if (ribbonPanel != null)
+      {
+        AddRibbonButtons(ribbonPanel);
+      }
     }
 
     /// <summary>
@@ -43,8 +48,7 @@ namespace PWRevit
       catch (Exception ex)
       {
         logger.ReportException(ex);
-        // On failure this returns null, and AddRibbonButtons will then throw when it tries to add
-        // the button.
+        // On failure this returns null, and CreateRibbon then adds no button.
         return null;
       }
     }

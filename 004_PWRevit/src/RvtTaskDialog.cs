@@ -32,8 +32,7 @@ public class RvtTaskDialog : ITaskDialog
     }
 
     /// <summary>
-    /// Write-only; only Close is mapped, so any other value leaves the Revit default button
-    /// unchanged.
+    /// Write-only.
     /// </summary>
     public RvtTaskDialogResult DefaultButton
     {
@@ -41,44 +40,74 @@ public class RvtTaskDialog : ITaskDialog
         {
             switch (value)
             {
+                case RvtTaskDialogResult.Ok:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.Ok;
+                    break;
+                case RvtTaskDialogResult.Yes:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.Yes;
+                    break;
+                case RvtTaskDialogResult.No:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.No;
+                    break;
+                case RvtTaskDialogResult.Retry:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.Retry;
+                    break;
+                case RvtTaskDialogResult.Cancel:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.Cancel;
+                    break;
                 case RvtTaskDialogResult.Close:
                     _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.Close;
+                    break;
+                case RvtTaskDialogResult.CommandLink1:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.CommandLink1;
+                    break;
+                case RvtTaskDialogResult.CommandLink2:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.CommandLink2;
+                    break;
+                case RvtTaskDialogResult.CommandLink3:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.CommandLink3;
+                    break;
+                case RvtTaskDialogResult.CommandLink4:
+                    _dialog.DefaultButton = Autodesk.Revit.UI.TaskDialogResult.CommandLink4;
                     break;
             }
         }
     }
 
     /// <summary>
-    /// Write-only and maps one value at a time, so combined button flags match no case and are
-    /// silently ignored.
+    /// Write-only; each button flag in the value is mapped, so buttons combine.
     /// </summary>
     public RvtTaskDialogCommonButtons CommonButtons
     {
         set
         {
-            switch (value)
+            _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.None;
+            foreach (RvtTaskDialogCommonButtons button in Enum.GetValues<RvtTaskDialogCommonButtons>().Where(b => value.HasFlag(b)))
             {
-                case RvtTaskDialogCommonButtons.None:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.None;
-                    break;
-                case RvtTaskDialogCommonButtons.Ok:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.Ok;
-                    break;
-                case RvtTaskDialogCommonButtons.Yes:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.Yes;
-                    break;
-                case RvtTaskDialogCommonButtons.No:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.No;
-                    break;
-                case RvtTaskDialogCommonButtons.Retry:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.Retry;
-                    break;
-                case RvtTaskDialogCommonButtons.Cancel:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.Cancel;
-                    break;
-                case RvtTaskDialogCommonButtons.Close:
-                    _dialog.CommonButtons = Autodesk.Revit.UI.TaskDialogCommonButtons.Close;
-                    break;
+                switch (button)
+                {
+                    case RvtTaskDialogCommonButtons.None:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.None;
+                        break;
+                    case RvtTaskDialogCommonButtons.Ok:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.Ok;
+                        break;
+                    case RvtTaskDialogCommonButtons.Yes:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.Yes;
+                        break;
+                    case RvtTaskDialogCommonButtons.No:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.No;
+                        break;
+                    case RvtTaskDialogCommonButtons.Retry:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.Retry;
+                        break;
+                    case RvtTaskDialogCommonButtons.Cancel:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.Cancel;
+                        break;
+                    case RvtTaskDialogCommonButtons.Close:
+                        _dialog.CommonButtons |= Autodesk.Revit.UI.TaskDialogCommonButtons.Close;
+                        break;
+                }
             }
         }
     }

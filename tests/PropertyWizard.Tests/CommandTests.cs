@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using IPropertyWizard;
 using PropertyWizard.UI;
 using PWRevit;
 using Xunit;
@@ -16,6 +17,19 @@ namespace PropertyWizard.Tests
         static string Run(RevitSession session, IExternalCommand command, string input = "")
         {
             session.Context.TaskDialogFactory = new RvtTaskDialogFactory();
+            return OnConsole(input, () =>
+            {
+                string message = "";
+                var data = new ExternalCommandData(new UIApplication(session.RevitApp));
+                Assert.Equal(Result.Succeeded, command.Execute(data, ref message, new ElementSet()));
+            });
+        }
+
+        /// <summary>
+        /// Runs an action with the given standard input, and returns what it printed.
+        /// </summary>
+        static string OnConsole(string input, Action action)
+        {
             var output = new StringWriter();
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
@@ -23,9 +37,7 @@ namespace PropertyWizard.Tests
             Console.SetOut(output);
             try
             {
-                string message = "";
-                var data = new ExternalCommandData(new UIApplication(session.RevitApp));
-                Assert.Equal(Result.Succeeded, command.Execute(data, ref message, new ElementSet()));
+                action();
             }
             finally
             {
@@ -33,6 +45,18 @@ namespace PropertyWizard.Tests
                 Console.SetOut(oldOut);
             }
             return output.ToString();
+        }
+
+        [Fact]
+        public void ATaskDialogOffersCombinedButtonsAndAnswersItsDefault()
+        {
+            ITaskDialog dialog = new RvtTaskDialogFactory().NewTaskDialog("Question");
+            dialog.CommonButtons = RvtTaskDialogCommonButtons.Yes | RvtTaskDialogCommonButtons.No;
+            dialog.DefaultButton = RvtTaskDialogResult.No;
+            var answer = RvtTaskDialogResult.Close;
+            string shown = OnConsole("\n", () => answer = dialog.Show());
+            Assert.Contains("[Yes] [No]", shown);
+            Assert.Equal(RvtTaskDialogResult.No, answer);
         }
 
         static void SetContext(RevitSession session)

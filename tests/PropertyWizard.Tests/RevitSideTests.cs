@@ -86,13 +86,20 @@ namespace PropertyWizard.Tests
             Assert.Equal("Wall", element.GetAPIPropertyByName(wall, "Name").GetValue().ToString());
             Assert.Null(element.GetFirstParameterByName("Nothing"));
 
-            var pwElement = new PWElementFactory().CreateElement(element, new RvtDbDoc(m.Doc, context.Logger).SetupUnitFormatter(), context);
-            Value Eval(string text) => new Parser.Formula(text).EvaluateForElement((IElement)pwElement);
+            IPWElement PWElement(Element e) => new PWElementFactory().CreateElement(new RvtElement(e), new RvtDbDoc(m.Doc, context.Logger).SetupUnitFormatter(), context);
+            var pwElement = PWElement(wall);
+            Value Eval(string text, IPWElement on = null) => new Parser.Formula(text).EvaluateForElement((IElement)(on ?? pwElement));
             Assert.Equal("Basic Wall 200 by Ada", Eval("Type.Name + \" by \" + ProjectInfo.Author").ToString());
             Assert.Equal("EI 60", Eval("[Fire Rating]").ToString());
             Assert.Equal("3048 mm", Eval("Length").ToString());
             Assert.Contains(pwElement.SourceElements, s => s.UniqueId == m.Doc.ProjectInformation.UniqueId);
             Assert.Contains(pwElement.SourceElements, s => s.UniqueId == m.WallType.UniqueId);
+
+            // A path walks on through an id held by an object that is not an element.
+            Assert.Equal((int)BuiltInCategory.OST_Walls, Eval("Category.Id.IntegerValue").AsObject());
+            // Project information has no type.
+            var e = Assert.Throws<ArgumentException>(() => Eval("Type.Name", PWElement(m.Doc.ProjectInformation)));
+            Assert.Equal("Property name not recognised: Type.Name", e.Message);
         }
 
         [Fact]

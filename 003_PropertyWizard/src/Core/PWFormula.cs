@@ -109,7 +109,8 @@ namespace PropertyWizard.Core
                 // two of them.
                 SourceElements.Add(_iRvtElement);
                 SourceElements.Add(_iRvtElement.GetTypeElement());
-                return _iRvtElement.GetTypeName(); // Return element type name in the form of IProperty
+                return _iRvtElement.GetTypeName() // Return element type name in the form of IProperty
+                    ?? throw new ArgumentException("Property name not recognised: " + string.Join(".", paramName));
             }
 
             object v = _iRvtElement.GetElementAsObject();
