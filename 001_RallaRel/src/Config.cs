@@ -144,15 +144,15 @@ namespace RallaRel
             return Guid.NewGuid().ToString();
         }
 
-        private void WriteConfig()
+        private bool WriteConfig()
         {
-            WriteConfigV5();
+            return WriteConfigV5();
         }
 
         // =======================================================================
-        // Writes the config in V5 format.
+        // Writes the config in V5 format; false when the file could not be written.
 
-        private void WriteConfigV5()
+        private bool WriteConfigV5()
         {
             try
             {
@@ -207,12 +207,13 @@ namespace RallaRel
                         writer.WriteLine(SYNCH_CHECK_DISABLED);
                     }
                 }
+                return true;
             }
             catch (Exception)
             {
                 // Errors are swallowed so that a property setter never throws. The value in memory
                 // stays changed even when the save failed.
-                return;
+                return false;
             }
         }
 
@@ -250,28 +251,29 @@ namespace RallaRel
                         SynchCheckEnabled = true;
                     }
 
-                    // The V5 file is written before the older files are removed, so the next start
-                    // takes the first branch and never reaches these upgrade paths again.
-                    WriteConfig();
-                    DeleteOldConfigFiles();
+                    // The older files are removed only once the V5 file is written, so the next
+                    // start takes the first branch and never reaches these upgrade paths again,
+                    // and a failed write loses nothing.
+                    if (WriteConfig())
+                        DeleteOldConfigFiles();
                 }
                 else if (File.Exists(pathV3))
                 {
                     ReadConfigV3(pathV3);
-                    WriteConfig();
-                    DeleteOldConfigFiles();
+                    if (WriteConfig())
+                        DeleteOldConfigFiles();
                 }
                 else if (File.Exists(newPath))
                 {
                     ReadNewConfig(newPath);
-                    WriteConfig();
-                    DeleteOldConfigFiles();
+                    if (WriteConfig())
+                        DeleteOldConfigFiles();
                 }
                 else if (File.Exists(oldPath))
                 {
                     ReadOldConfig(oldPath);
-                    WriteConfig();
-                    DeleteOldConfigFiles();
+                    if (WriteConfig())
+                        DeleteOldConfigFiles();
                 }
                 else
                 {

@@ -52,6 +52,15 @@ namespace PropertyWizard.Tests
                 Assert.False(File.Exists(v4));
                 Assert.Equal(new[] { "V5.0 PW Config", "user-4", "LoggingOff", "OpenCheckOn", "SynchCheckOn" }, ReadV5(folder));
             }
+            using (var folder = new ConfigFolder())
+            {
+                // A V5 file that can't be written keeps the older file, and so the user ID.
+                string v4 = Path.Combine(folder.DataFolder, "_SOLNEREX_PWData4.txt");
+                Write(v4, "V4.0 PW Config", "user-4", "LoggingOff", "ExtraChecksOff");
+                Directory.CreateDirectory(Path.Combine(folder.DataFolder, "_SOLNEREX_PWData5.txt"));
+                Assert.Equal("user-4", new Config().UserId);
+                Assert.True(File.Exists(v4));
+            }
         }
 
         [Fact]
