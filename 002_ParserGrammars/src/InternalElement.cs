@@ -30,7 +30,7 @@ namespace Parser.Grammars
             switch (string.Join(".", paramName))
             {
                 case "west.wing":
-                    return new Value($"{paramName}: ParameterValue");
+                    return new Value($"{string.Join(".", paramName)}: ParameterValue");
                 case "west.weight":
                     return new Value(new Mass(1.5, MassUnit.Kilopound));
                 // Any unknown path returns null, as the doc comment above promises.

@@ -352,8 +352,9 @@ namespace Parser.Grammars
             if (val == o)
                 return true;
 
+            // A Value wrapping null equals another Value wrapping null, itself included.
             if (val == null || o == null)
-                return false;
+                return val == null && o is Value { val: null };
 
             // The argument must itself be a Value, or this cast throws InvalidCastException.
             Value other = (Value)o;

@@ -16,9 +16,7 @@ namespace Parser
 
         public Formula(string formulaText)
         {
-            // Whitespace-only text passes this check despite the message and is handed to the
-            // lexer.
-            if (string.IsNullOrEmpty(formulaText)) throw new ArgumentException("Argument cannot be null, empty or whitespace", nameof(formulaText));
+            if (string.IsNullOrWhiteSpace(formulaText)) throw new ArgumentException("Argument cannot be null, empty or whitespace", nameof(formulaText));
             _formulaText = formulaText;
             // Parsing happens once here, so syntax errors land in ErrorListener during
             // construction and every later evaluation reuses the same tree.
