@@ -1,394 +1,294 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Xml.Linq;
 using IPropertyWizard;
 using Parser;
-using Parser.Grammars;
+
 
 namespace PropertyWizard.Core
 {
-    /// <summary>
-    /// Wraps one model element for formula evaluation; every element read while resolving a
-    /// property name is added to SourceElements, so callers can see which elements a result depends
-    /// on.
-    /// </summary>
-    internal class PWElement : IElement, IPWElement
+    public class PWFormula : IFormula, IEquatable<IFormula>
     {
-        private readonly IRvtElement _iRvtElement;
-        private readonly IRvtElementId _iRvtElementId;
-        private readonly IUnitFormatter _unitFormatter;
-        private readonly ILogger _logger;
-        private readonly IContext   _context;
+        private string _formulaText;
+        private Formula _parserFormula;
+
+        public string CategoryText { get; set; }
 
         /// <summary>
-        /// Entries are only ever appended, never cleared, so the list grows over repeated lookups
-        /// and may hold duplicates.
+        /// Comma-joined view of Categories. The setter trims each entry, so "Walls, Doors" becomes
+        /// ["Walls","Doors"]. Categories must already be non-null. A null value throws.
         /// </summary>
-        public IList<IRvtElement> SourceElements { get; } = new List<IRvtElement>();
-
-        internal PWElement(IRvtElement ele, IUnitFormatter unitFormatter, IContext context)
+        public string CategoryText2
         {
-            // The null check comes before any member of ele is used; context gets no check and is
-            // dereferenced on the next lines.
-            if (null == ele) throw new ArgumentNullException("ele", "PWElement.ctor: input ele is null");
-            _iRvtElement = ele;
-            _iRvtElementId = new PWElementId(ele.Id);
-            _unitFormatter = unitFormatter;
-            _logger = context.Logger;
-            _context = context;
-        }
-
-        public string ElementUniqueId => _iRvtElement.UniqueId;
-
-        public IRvtElementId RvtElementId => _iRvtElementId;
-
-        public bool IsElementType => _iRvtElement.IsElementType;
-
-        public IUnitFormatter UnitFormatter
-        {
-            get { return _unitFormatter; }
-        }
-
-        public Value GetParameterValue (ICollection<string> paramName)
-        {
-            IProperty prop = GetProperty(paramName);
-
-            return GetPropertyValueWithFormatter(prop);
-        }
-
-        public Value GetPropertyValue(Value val, ICollection<string> paramName)
-        {
-            object o = val.AsDynamic();
-            IProperty prop = GetProperty(o, paramName);
-
-            return GetPropertyValueWithFormatter(prop);
-        }
-
-        /// <summary>
-        /// Only length, area, mass, volume and electrical values get this element's formatter;
-        /// every other value keeps whatever formatter it came with.
-        /// </summary>
-        private Value GetPropertyValueWithFormatter(IProperty property)
-        {
-            Value value = property.GetValue();
-
-            // SET Formatter
-            if (value.IsLength() || value.IsArea() || value.IsMass() || value.IsVolume() || value.IsElectrical())
+            get { return string.Join(",", Categories); }
+            set
             {
-                value.UnitFormatter = _unitFormatter;
-            }
-
-            return value;
-        }
-
-        public Value LocalToWorld(Value value) => _iRvtElement.LocalToWorld(value);
-
-        public Value WorldToLocal(Value value) => _iRvtElement.WorldToLocal(value);
-
-        /// <summary>
-        /// paramName is a path of names, for example ["ProjectInfo", "Author"]. The first segment
-        /// may pick a redirect, and brackets around it are ignored when matching.
-        /// </summary>
-        private IProperty GetProperty(ICollection<string> paramName)
-        {
-            // A ProjectInfo path can have any length of two or more; the rest of the path is
-            // resolved against the project information element.
-            if (paramName.Count > 1 && "ProjectInfo" == StripSquareBrackets(paramName.First()))
-            {
-                IRvtElement projectInfo = _iRvtElement.GetProjectInfo();
-                SourceElements.Add(projectInfo);
-                return GetProperty(projectInfo.GetElementAsObject(), paramName.Skip(1).ToList());
-            }
-            else if (paramName.Count == 2 && "GlobalParameter" == StripSquareBrackets(paramName.First()))
-            {
-                return GetGlobalParameter(StripSquareBrackets(paramName.Last()));
-            }
-            else if (paramName.Count == 2 && "Type" == StripSquareBrackets(paramName.First()) && "Name" == StripSquareBrackets(paramName.Last()))
-            {
-                // Both the instance and its type are recorded, since the type name depends on the
-                // two of them.
-                SourceElements.Add(_iRvtElement);
-                SourceElements.Add(_iRvtElement.GetTypeElement());
-                return _iRvtElement.GetTypeName() // Return element type name in the form of IProperty
-                    ?? throw new ArgumentException("Property name not recognised: " + string.Join(".", paramName));
-            }
-
-            object v = _iRvtElement.GetElementAsObject();
-            return GetProperty(v, paramName);
-        }
-
-        private IProperty GetGlobalParameter(string paramName)
-        {
-            IRvtGlobalParameter globalParam = _iRvtElement.GetGlobalParameter(paramName);
-            if (null != globalParam)
-            {
-                // The cast assumes the global parameter object also implements IRvtElement; if it
-                // does not, an InvalidCastException is thrown.
-                SourceElements.Add((IRvtElement)globalParam);
-                return globalParam;
-            }
-            else
-                throw new ArgumentException("Global Parameter name not recognised: " + paramName);
-        }
-
-        /// <summary>
-        /// Every segment before the last must resolve to an object, and the walk continues into
-        /// that object; the last segment gives the property.
-        /// </summary>
-        private IProperty GetProperty(object obj, ICollection<string> paramName)
-        {
-            if (1 == paramName.Count)
-            {
-                return GetProperty(obj, paramName.First());
-            }
-            else
-            {
-                object o = GetObjectFromProperty(obj, paramName.First());
-                if (null != o)
+                Categories.Clear();
+                string[] categories = value.Split(',');
+                foreach (string category in categories)
                 {
-                    return GetProperty(o, paramName.Skip(1).ToList());
-                }
-                else
-                    throw new ArgumentException("Child Object not found: " + paramName.First());
-            }
-        }
-
-        private object GetObjectFromProperty(object obj, string paramName)
-        {
-            IProperty prop = GetProperty(obj, paramName);
-            return prop.AsObject();
-        }
-
-        private IProperty GetProperty(object obj, string paramName)
-        {
-            // remove square brackets from param name
-            string pStr = StripSquareBrackets(paramName);
-
-            // Lookup order is: named parameter, then built-in, then shared, then an API property
-            // of obj. The first match wins, so a named parameter hides a built-in parameter with
-            // the same name.
-            IRvtElement rvtElem = _iRvtElement.GetRevitElement(obj);
-            if (null != rvtElem)
-            {
-                SourceElements.Add(rvtElem);
-
-                IParameter param = rvtElem.GetFirstParameterByName(pStr);
-                if (null != param)
-                {
-                    return param;
-                }
-
-                param = rvtElem.GetBuiltInParameter(pStr);
-                if (null != param)
-                {
-                    return param;
-                }
-
-                param = rvtElem.GetSharedParameter(pStr);
-                if (null != param)
-                {
-                    return param;
+                    Categories.Add(category.Trim());
                 }
             }
-
-            IProperty apiParam = _iRvtElement.GetAPIPropertyByName(obj, pStr);
-            if (null != apiParam)
-            {
-                return apiParam;
-            }
-            else
-                throw new ArgumentException("Property name not recognised: " + paramName);
         }
 
+        public List<string> Categories { get; set; }
+
+        public string TargetProperty { get; set; }
+
         /// <summary>
-        /// Strips one pair of brackets only, and only when both are present: "[Width]" gives
-        /// "Width", while "[Width" is returned unchanged.
+        /// Drops the five-character "Type." prefix, so "Type.Mark" becomes "Mark".
         /// </summary>
-        private static string StripSquareBrackets(string s)
+        internal string TargetPropertyClean
+        { 
+            get
+            {
+                if (TargetsTypeProperty) return string.Join("", TargetProperty.Skip(5));
+                return TargetProperty;
+            }
+        }
+
+        public string FormulaText
         {
-            if (s.StartsWith("[") && s.EndsWith("]"))
+            get { return _formulaText; }
+            set
             {
-                return s.Substring(1, s.Length - 2);
+                _formulaText = value;
+                ResetFormulaText();
             }
-            else
-                return s;
+        }
+
+        public string Title
+        {
+            get
+            {
+                // Bracketed when the name has a space, e.g. Walls.[Fire Rating] = x.
+                if (TargetProperty.Contains(" ")) return CategoryText + ".[" + TargetProperty + "] = " + FormulaText;
+                else return CategoryText + "." + TargetProperty + " = " + FormulaText;
+            }
+        }
+
+        public Guid Id { get; set; }
+
+        public int SortOrder { get; set; }
+
+        public string LastEditedUser { get; set; }
+
+        public string LastEditedDate { get; set; }
+
+        public string Name { get; set; } = "";
+
+        /// <summary>
+        /// Drops the old parse, so the new text is parsed when GetSetParserFormula is next called
+        /// and setting FormulaText does not throw.
+        /// </summary>
+        internal void ResetFormulaText()
+        {
+            _parserFormula = null;
+        }
+
+        internal Formula GetSetParserFormula()
+        {
+            if (_parserFormula == null)
+            {
+                _parserFormula = new Formula(_formulaText);
+            }
+
+            return _parserFormula;
         }
 
         /// <summary>
-        /// Only checks the value and never writes it. Any exception becomes a RESULT_ERROR carrying
-        /// the exception message, so one bad element does not stop the whole batch.
+        /// Returns "" on success, otherwise the parser's message. ParseResult stays null until this
+        /// runs, so IsValidFormula is false before any check.
         /// </summary>
-        public IResult CheckParameterByFormula(string parameter, Parser.Formula parserFormula)
+        public string CheckParseFormulaText()
         {
             try
             {
-                Value v = parserFormula.EvaluateForElement(this);
-                PWResult result = CheckParameterByValue(StripSquareBrackets(parameter), v);
-                return result;
+                GetSetParserFormula();
+                ParseResult = "";
+                return "";
             }
             catch (Exception e)
             {
-                _logger.CacheException(e);
-                return new PWResult(PWUpdateResult.RESULT_ERROR, e.Message); ;
+                ParseResult = e.Message;
+                return e.Message;
             }
         }
+        public string ParseResult { get; private set; }
 
-        private PWResult CheckParameterByValue (string parameterName, Value value)
+        public bool IsValidFormula { get { return "" == ParseResult; } }
+
+        public bool TargetsTypeProperty
         {
-            // A sheet's Sheet Number is handled separately from ordinary parameters; it is
-            // compared as text and flagged for SetSheetNumber.
-            if(SettingSheetNumber(parameterName))
-            {
-                return CheckSheetNumber(value);
-            }
-            else
-            {
-                // The target is looked up by name on this element only; unlike source lookups, it
-                // does not check built-in or shared parameters.
-                IParameter param = _iRvtElement.GetFirstParameterByName(parameterName);
-                if (null == param)
-                {
-                    throw new InvalidOperationException("Target Property not found: " + parameterName);
-                }
-                if (param.IsReadOnly)
-                {
-                    throw new InvalidOperationException("Target Property is Read-Only: " + parameterName);
-                }
-
-                return CheckParameterByValue(param, value);
-            }
+            get { return TargetProperty.StartsWith("Type."); }
         }
 
-        private PWResult CheckParameterByValue(IParameter param, Value value)
+        internal bool TypenessMatches(IPWElement pwEle)
         {
-            if (null == param)
-            {
-                throw new ArgumentNullException("Param cannot be null");
-            }
-            // ACTION_CHECK_ONLY returns the outcome a write would have without writing. The result
-            // keeps param and value so SetParameterByValue can apply them later.
-            PWUpdateResult result = param.SetValue(value, PWUpdateAction.ACTION_CHECK_ONLY);
-            PWResult r = new PWResult(result);
-            r.Property = param;
-            r.Value = value;
-            r.Element = this;
-            return r;
+            return pwEle.IsElementType == TargetsTypeProperty;
         }
 
-        public IResult SetParameterByValue(IResult result)
+        /// <summary>
+        /// Elements of another category, globals, or the wrong type/instance kind add no result.
+        /// After SKIP_REMAINING, every later element adds SKIPPED, even non-matching ones.
+        /// IGNORE_NEXT stops asking only within this call. IGNORE_ALL also sets ignoreAllErrors, so
+        /// later calls never ask.
+        /// </summary>
+        public IEnumerable<IResult> ApplyToElements(IEnumerable<IPWElement> pwElements, 
+            Func<IFormula, IResult, PWResultResponse> checkResult, ref bool ignoreAllErrors )
+        {
+            List<IResult> results = new List<IResult>();
+            Formula formula = GetSetParserFormula();
+
+            bool skipRemaining = false;
+            bool needsAsk = !ignoreAllErrors;
+
+            foreach (IPWElement pwEle in pwElements)
+            {
+                if (skipRemaining)
+                {
+                    results.Add(new PWResult(PWUpdateResult.SKIPPED));
+                    continue;
+                }
+                if ((pwEle is IRvtGlobalParameter) ||     //globals don't belong to a category
+                    (CategoryText != pwEle.GetCategoryName()) || //the elements category doesn't match the formulas category
+                    (!TypenessMatches(pwEle)))             //type parameter!=instance or vice versa
+                    continue;
+
+                IResult result = pwEle.CheckParameterByFormula(TargetPropertyClean, formula);
+                results.Add(result);
+
+                // Only these two outcomes prompt the user. Other results are recorded silently.
+                if (PWUpdateResult.RESULT_ERROR == result.Result ||
+                    PWUpdateResult.ERROR_READONLY == result.Result)
+                {
+                    if (needsAsk)
+                    {
+                        PWResultResponse response = checkResult(this,result);
+                        if (PWResultResponse.SKIP_REMAINING == response)
+                        {
+                            skipRemaining = true;
+                        }
+                        if (PWResultResponse.IGNORE_NEXT == response)
+                        {
+                            needsAsk = false;
+                        }
+                        if (PWResultResponse.IGNORE_ALL == response)
+                        {
+                            needsAsk = false;
+                            ignoreAllErrors = true;
+                        }
+                    }
+                }
+            }
+            return results;
+        }
+
+        public bool InvolvesProjectInfo()
+        {
+            // A match on any dependent id whose name starts with "ProjectInfo" is enough.
+            List<string> param = new List<string>(GetSetParserFormula().GetDependentIds());
+            foreach (string underlyingParam in param)
+            {
+                if (underlyingParam.StartsWith("ProjectInfo"))
+                    return true;
+            }
+            return false;
+        }
+
+        public void RecordLastEdit()
+        {
+            // Round-trip "o" format with local offset plus the tag, e.g.
+            // 2020-01-02T03:04:05.0000000+01:00(INV/UTC).
+            LastEditedDate = new DateTimeOffset(DateTime.Now).ToString("o", CultureInfo.InvariantCulture)+ _newDateTag;
+            LastEditedUser = Environment.UserName;
+        }
+
+        public bool AffectsSheetNumber
+        {
+            get
+            {
+                return ("Sheet Number" == TargetProperty) && ("Sheets" == CategoryText);
+            }
+        }
+
+        public override string ToString()
+        {
+            return "Category: " + CategoryText + "   TargetProperty: " + TargetProperty + "   FormulaText: " + FormulaText + "   LastEditedUser: " + LastEditedUser + "   LastEditedDate: " + LastEditedDate;
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (obj == null) return false;
+            IFormula objAsFormula = obj as IFormula;
+            if (objAsFormula == null) return false;
+            else return Equals(objAsFormula);
+        }
+        /// <summary>
+        /// Two formulas with the same text but different Ids are not equal.
+        /// </summary>
+        public bool Equals(IFormula other)
+        {
+            if (other == null) return false;
+            return (this.Id.Equals(other.Id)
+                && (this.TargetProperty.Equals(other.TargetProperty)
+                && (this.CategoryText.Equals(other.CategoryText)
+                && (this.FormulaText.Equals(other.FormulaText)))));
+        }
+
+        internal static readonly string FORMULA_ELEMENT = "Formula";
+        private static readonly string VERSION_ATTRIBUTE = "Version";
+        private static readonly string ID_ATTRIBUTE = "Id";
+        private static readonly string CATEGORY_ATTRIBUTE = "Category";
+        private static readonly string TARGETPROPERTY_ATTRIBUTE = "TargetProperty";
+        private static readonly string FORMULATEXT_ATTRIBUTE = "FormulaText";
+        private const string _newDateTag = "(INV/UTC)";
+
+        /// <summary>
+        /// Only Version, Id, Category, TargetProperty and FormulaText are written. Name, SortOrder
+        /// and the last-edit fields are not saved.
+        /// </summary>
+        public XElement GetFormulaAsXElement()
+        {
+            XElement element = new XElement(FORMULA_ELEMENT, new XAttribute(VERSION_ATTRIBUTE, 1),
+                    new XAttribute(ID_ATTRIBUTE, Id.ToString()),
+                    new XAttribute(CATEGORY_ATTRIBUTE, CategoryText),
+                    new XAttribute(TARGETPROPERTY_ATTRIBUTE, TargetProperty),
+                    new XAttribute(FORMULATEXT_ATTRIBUTE, FormulaText));
+            return element;
+        }
+
+        /// <summary>
+        /// Returns null if any of the three attributes is missing or anything throws. A parse error
+        /// does not give null; it is kept in ParseResult. The stored Id is ignored and a new one
+        /// issued, so a reloaded formula never equals the one it was saved from.
+        /// </summary>
+        public static PWFormula CreateFormula(XElement xEle)
         {
             try
             {
-                // Sheet-number results carry no Property, so they have to be routed here before
-                // the Property is used below.
-                if (result.SheetNumberWasChanged)
+                XAttribute xAttrCategory = xEle.Attribute(CATEGORY_ATTRIBUTE);
+                XAttribute xAttrTargetProperty = xEle.Attribute(TARGETPROPERTY_ATTRIBUTE);
+                XAttribute xAttrFormulaText = xEle.Attribute(FORMULATEXT_ATTRIBUTE);
+                if (xAttrCategory != null && xAttrTargetProperty != null && xAttrFormulaText != null)
                 {
-                    return SetSheetNumber(result);
+                    PWFormula formula = new PWFormula
+                    {
+                        Id = Guid.NewGuid(),
+                        CategoryText = (string)xAttrCategory,
+                        TargetProperty = (string)xAttrTargetProperty,
+                        FormulaText = (string)xAttrFormulaText,
+                    };
+                    formula.CheckParseFormulaText();
+                    return formula;
                 }
-
-                // Writes to grouped elements are refused unless the parameter varies across
-                // groups.
-                if (AttemptToChangeGroupOutsideGroupEdit(result.Property))
-                {
-                    return new PWResult(PWUpdateResult.RESULT_GENERAL_ERROR, "Cannot change Group Parameter outside of Group Edit Mode");
-                }
-
-                PWUpdateResult update = result.Property.SetValue(result.Value);
-                PWResult r = new PWResult(update);
-                r.Property = result.Property;
-                r.Value = result.Value;
-                r.Element = result.Element;
-                return r;
+                return null;
             }
-            catch (Exception e)
-            {
-                _logger.CacheException(e);
-                return new PWResult(PWUpdateResult.RESULT_ERROR, e.Message);
-            }
+            catch (Exception ) { return null; }
         }
 
-        private bool AttemptToChangeGroupOutsideGroupEdit(IProperty property)
-        {
-            // Assumes the property is an IParameter; any other IProperty makes param null, and the
-            // next line then throws.
-            IParameter param = property as IParameter;
-            if (param.VariesAcrossGroups || _iRvtElement.IsNotInGroup)
-            {
-                return false;
-            }
-
-            return true;
-        }
-
-        private bool SettingSheetNumber(string parameterName)
-        {
-            return "Sheet Number" == parameterName && "Sheets" == _iRvtElement.CategoryName;
-        }
-
-        private IResult SetSheetNumber(IResult result)
-        {
-            try
-            {
-                // The flag is cleared during the write and set again only on success; on an error,
-                // the caller gets a new result object instead.
-                result.SheetNumberWasChanged = false;
-                Value v = result.Value;
-                string sheetNumber = v.ToString();
-                _iRvtElement.SetSheetNumber(sheetNumber);
-                result.Result = PWUpdateResult.RESULT_UPDATED;
-                result.SheetNumberWasChanged = true;
-                return result;
-            }
-            catch (Exception e)
-            {
-                string name_of_exception = e.GetType().ToString();
-                // The exception is matched by its type name, so this assembly does not need to
-                // reference that exception type.
-                if ("Autodesk.Revit.Exceptions.ArgumentException" == name_of_exception)
-                {
-                    _logger.ReportTrace($"SheetParameterUpdater.SetSheetNumberValue: Argument Exception at Sheet {result.Value}");
-                    return new PWResult(PWUpdateResult.RESULT_GENERAL_ERROR, "Calculated Sheet Number is blank, duplicate or invalid");
-                }
-                else
-                    throw;  // throw this err exception for all other unanticipated exception.
-            }
-        }
-
-        private PWResult CheckSheetNumber(Value value)
-        {
-            // Values are compared as strings, so a number result matches a sheet number only if
-            // its ToString text is identical.
-            string calculatedSheetNumber = value.ToString();
-            if (_iRvtElement.GetSheetNumber() != calculatedSheetNumber)
-            {
-                // RESULT_UPDATE means an update is pending, not RESULT_UPDATED; the write happens
-                // later in SetSheetNumber.
-                PWResult result = new PWResult(PWUpdateResult.RESULT_UPDATE);
-                result.Value = value;
-                result.Element = this;
-                result.SheetNumberWasChanged = true;
-                return result;
-            }
-            else
-            {
-                return new PWResult(PWUpdateResult.RESULT_UP_TO_DATE);
-            }
-        }
-
-        public string GetCategoryName()
-        {
-            if (null != _iRvtElement) return _iRvtElement.CategoryName;
-            else throw new Exception("PWElement.GetCategoryName: _rvtElement is null");
-        }        
-    }
-
-    public class PWElementId : IRvtElementId
-    {
-        internal PWElementId (long id)
-        {
-            Id = id;
-        }
-
-        public long Id { get; }
     }
 }
