@@ -20,7 +20,7 @@ namespace PropertyWizard.Core
         /// Comma-joined view of Categories. The setter trims each entry, so "Walls, Doors" becomes
         /// ["Walls","Doors"]. Categories must already be non-null. A null value throws.
         /// </summary>
-        public string CategoryText2
+        public string CategoriesText
         {
             get { return string.Join(",", Categories); }
             set

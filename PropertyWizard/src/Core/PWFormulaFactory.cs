@@ -5,7 +5,7 @@ namespace PropertyWizard.Core
     internal class PWFormulaFactory : IFormulaFactory
     {
         /// <summary>
-        /// Categories stays null until assigned, so set it before CategoryText2.
+        /// Categories stays null until assigned, so set it before CategoriesText.
         /// </summary>
         public IFormula CreateFormula()
         {
