@@ -13,13 +13,6 @@ namespace PWRevit
     public class RvtDbDoc : IRvtDbDoc
     {
         /// <summary>
-        /// Built-in category values that are always included, whatever their category type.
-        /// </summary>
-        private const long ExtraCategoryId1 = -2000279L;
-        private const long ExtraCategoryId2 = -2000280L;
-        private const long ExtraCategoryId3 = -2000267L;
-
-        /// <summary>
         /// The Revit document
         /// </summary>
         private readonly Document _document;
@@ -218,15 +211,15 @@ namespace PWRevit
             foreach (Category category in _document.Settings.Categories)
             {
                 // Same filter as GetCategories; the two must stay in step so names and category
-                // objects describe the same set. Model categories, non-tag annotations and the
-                // three extra ids pass.
+                // objects describe the same set. Model categories, non-tag annotations, views,
+                // title blocks and assemblies pass, whatever their category type.
                 if
                 (
                     category.CategoryType == CategoryType.Model
                     || ((category.CategoryType == CategoryType.Annotation && !category.IsTagCategory)
-                    || (long)category.BuiltInCategory() == ExtraCategoryId1
-                    || (long)category.BuiltInCategory() == ExtraCategoryId2
-                    || (long)category.BuiltInCategory() == ExtraCategoryId3))
+                    || category.BuiltInCategory() == BuiltInCategory.OST_Views
+                    || category.BuiltInCategory() == BuiltInCategory.OST_TitleBlocks
+                    || category.BuiltInCategory() == BuiltInCategory.OST_Assemblies))
                 {
                     retval.Add(category.Name);
                 }
@@ -251,9 +244,9 @@ namespace PWRevit
                 (
                     category.CategoryType == CategoryType.Model
                     || ((category.CategoryType == CategoryType.Annotation && !category.IsTagCategory)
-                    || (long)category.BuiltInCategory() == ExtraCategoryId1
-                    || (long)category.BuiltInCategory() == ExtraCategoryId2
-                    || (long)category.BuiltInCategory() == ExtraCategoryId3))
+                    || category.BuiltInCategory() == BuiltInCategory.OST_Views
+                    || category.BuiltInCategory() == BuiltInCategory.OST_TitleBlocks
+                    || category.BuiltInCategory() == BuiltInCategory.OST_Assemblies))
                 {
                     retval.Add(new RvtCategory(category));
                 }

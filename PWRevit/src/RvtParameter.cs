@@ -362,7 +362,7 @@ namespace PWRevit
     {
       double oldValue = p.AsDouble();
       // Uses a 1e-11 tolerance so round-off from unit conversion does not register as a change.
-      if (!p.HasValue || Math.Abs(oldValue - newValue) > 0.00000000001)
+      if (!p.HasValue || Math.Abs(oldValue - newValue) > Value.SMALL_VALUE)
       {
         if (action == PWUpdateAction.ACTION_CHECK_ONLY)
         {

@@ -19,7 +19,7 @@ namespace Parser.Grammars
     class FormulaVisitor : FormulaParserBaseVisitor<Value>
     {
         public IElement Element { get; set; }
-        public const double SMALL_VALUE = 0.00000000001;   // 1 x 10 ^-11  
+        public const double SMALL_VALUE = Value.SMALL_VALUE;
         public override Value VisitFormula(FormulaParser.FormulaContext ctx)
         {
             return Visit(ctx.expr());   // the formula's value, not that of the EOF that follows it
