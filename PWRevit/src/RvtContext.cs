@@ -89,13 +89,12 @@ public class RvtContext : IContext
 		// Triggers are skipped quietly when no Revit updater is set or the document is not a Revit
 		// document.
 		if (Updater is not IUpdater updater) return;
-		if (rvtDoc is not RvtDbDoc rvtRvtDoc) return;
+		if (rvtDoc is not RvtDbDoc rvtDbDoc) return;
 		
 		ChangeType ct = ToChangeType(changeType);
-		Document doc = rvtRvtDoc.DbDoc;
-		// The shown code does not check the returned category for null before building the filter
-		// from it.
-		Category cat = rvtRvtDoc.GetCategory(categoryName);
+		Document doc = rvtDbDoc.DbDoc;
+		// The returned category is not checked for null before the filter is built from it.
+		Category cat = rvtDbDoc.GetCategory(categoryName);
 		ElementFilter filter = GetCategoryFilter(cat);
 
 		UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), doc, filter, ct);
@@ -104,10 +103,10 @@ public class RvtContext : IContext
 	public void AddTrigger(IRvtDbDoc rvtDoc, IEnumerable<IRvtElementId> elements, RvtUpdaterChangeType changeType)
 	{
 		if (Updater is not IUpdater updater) return;
-		if (rvtDoc is not RvtDbDoc rvtRvtDoc) return;
+		if (rvtDoc is not RvtDbDoc rvtDbDoc) return;
 		
 		ChangeType ct = ToChangeType(changeType);
-		Document doc = rvtRvtDoc.DbDoc;
+		Document doc = rvtDbDoc.DbDoc;
 		var elementIds = elements.Select(ele => new ElementId(ele.Id)).ToList();
 
 		UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), doc, elementIds, ct);
@@ -116,10 +115,10 @@ public class RvtContext : IContext
 	public void AddProjectInfoTrigger(IRvtDbDoc rvtDoc, RvtUpdaterChangeType changeType)
 	{
 		if (Updater is not IUpdater updater) return;
-		if (rvtDoc is not RvtDbDoc rvtRvtDoc) return;
+		if (rvtDoc is not RvtDbDoc rvtDbDoc) return;
 		
 		ChangeType ct = ToChangeType(changeType);
-		Document doc = rvtRvtDoc.DbDoc;
+		Document doc = rvtDbDoc.DbDoc;
               
 		// Project information is matched by its built-in category, not by a name.
 		var category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_ProjectInformation);

@@ -27,8 +27,7 @@ public class RvtElementId : IRvtElementId
 
         foreach (var id in ids)
         {
-            var rrId = new RvtElementId(id);
-            retval.Add(rrId);
+            retval.Add(new RvtElementId(id));
         }
 
         return retval;

@@ -229,7 +229,7 @@ namespace PropertyWizard.Core
             catch (Exception e)
             {
                 _logger.CacheException(e);
-                return new PWResult(PWUpdateResult.RESULT_ERROR, e.Message); ;
+                return new PWResult(PWUpdateResult.RESULT_ERROR, e.Message);
             }
         }
 
